@@ -1,0 +1,6 @@
+namespace OpenHardwareMonitor.Hardware {
+  /// <summary>
+  /// Public callback that takes the IHardware concerned.
+  /// </summary>
+  public delegate void HardwareEventHandler(IHardware hardware);
+}
