@@ -9,6 +9,7 @@ using System.Windows.Media.Animation;
 using System.Threading;
 using System.Reflection;
 using Microsoft.Win32.SafeHandles;
+using Gaming_APP.Class;
 using System.Security.AccessControl;
 using System.Security.Principal;
 
