@@ -169,6 +169,11 @@ namespace BeldaRia
             {
                 this.Visibility = Visibility.Hidden;
             }
+            timer.Interval = TimeSpan.FromMinutes(5);
+            timer.Tick += dispatcherTimer_Tick;
+            timer_send_barcode.Interval = TimeSpan.FromMinutes(5);
+            timer_send_barcode.Tick += timer_send_barcode_Tick;
+            timer.Start();
 
             CheckLogDefaultPath();
         }
