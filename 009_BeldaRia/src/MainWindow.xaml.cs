@@ -809,6 +809,7 @@ namespace BeldaRia
                                     attr.Worst = vendordata;
                                     attr.Data = worst;
                                     attr.IsOK = !failureImminent;
+                                    attr.HasData = true;
                                 }
                             }
                         }
