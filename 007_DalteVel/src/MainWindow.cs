@@ -122,7 +122,7 @@ namespace DalteVel
             //如果反饋的消息是這個，那麼就讓界面窗口顯示在最頂端
             if (message == "TOP")
             {
-                this.Activate();
+                this.Dispatcher.BeginInvoke(new Action(() => this.Activate()));
             }
         }
 
@@ -1036,14 +1036,8 @@ namespace DalteVel
                 //強制建立目錄檔，檔案沒有被鎖定
                 Directory.CreateDirectory(getSettingPath);
             }
-            else
-            {
-                    getSettingPath = getSettingPath + "Setting.cfg";
-                    if (!File.Exists(getSettingPath))
-                        File.Create(getSettingPath).Close();
-                    else
-                        FileIO.WriteFile(getSettingPath, _FileStringList);
-            }
+            getSettingPath = getSettingPath + "Setting.cfg";
+            FileIO.WriteFile(getSettingPath, _FileStringList);
         }
 
         /// <summary>
