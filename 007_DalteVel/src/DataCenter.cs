@@ -71,10 +71,18 @@ namespace DalteVel
         public static IniProcessor _IniProcessor = new IniProcessor();
         public static ServiceClient _ServiceClient = new ServiceClient();
 
-        public static UC_Page_Hotkeys_Item[] _UC_Page_Hotkeys_Item = null;
-        public static UC_Page_Windows_Item[] _UC_Page_Windows_Item = null;
-        public static UC_Page_Windows_Open_Item _UC_Page_Windows_Open_Item = null;
-        public static UC_Page_Smart_Item[] _UC_Page_Smart_Item = null;
+        //頁面的列: the rows (WPF controls) are held in their own class, so that DataCenter loads without WPF
+        private static class Rows
+        {
+            public static UC_Page_Hotkeys_Item[] Hotkeys = null;
+            public static UC_Page_Windows_Item[] Windows = null;
+            public static UC_Page_Windows_Open_Item Windows_Open = null;
+            public static UC_Page_Smart_Item[] Smart = null;
+        }
+        public static UC_Page_Hotkeys_Item[] _UC_Page_Hotkeys_Item { get { return Rows.Hotkeys; } set { Rows.Hotkeys = value; } }
+        public static UC_Page_Windows_Item[] _UC_Page_Windows_Item { get { return Rows.Windows; } set { Rows.Windows = value; } }
+        public static UC_Page_Windows_Open_Item _UC_Page_Windows_Open_Item { get { return Rows.Windows_Open; } set { Rows.Windows_Open = value; } }
+        public static UC_Page_Smart_Item[] _UC_Page_Smart_Item { get { return Rows.Smart; } set { Rows.Smart = value; } }
 
         /// <summary>
         /// A page's Apply: puts the page's records in place of the old ones of its types, writes

@@ -31,6 +31,8 @@ namespace DalteVel
         //Smart 鍵: Gaming APP modes, in the order of DataCenter.Page_Smart_Item_Name
         private static readonly string[] SmartArguments = new string[] { "-silent", "-gaming", "-oc" };
 
+        private static readonly string[] Performed = new string[] { "Windows", "Open", "Login", "Smart" };
+
         private const byte VK_LWIN = 0x5B;
         private const uint KEYEVENTF_KEYUP = 0x0002;
         [DllImport("user32.dll")]
@@ -44,10 +46,11 @@ namespace DalteVel
 
             foreach (DataCenter.MyHotkeysList _MyHotkeys in DataCenter.List_MyHotkeysList)
             {
-                if (_MyHotkeys.Hotkey != _Hotkey || _MyHotkeys.Type == "Hotkeys")
-                    continue;
-                ThreadPool.QueueUserWorkItem(_ => Run_Hotkey(_MyHotkeys));
-                return true;
+                if (_MyHotkeys.Hotkey == _Hotkey && Array.IndexOf(Performed, _MyHotkeys.Type) >= 0)
+                {
+                    ThreadPool.QueueUserWorkItem(_ => Run_Hotkey(_MyHotkeys));
+                    return true;
+                }
             }
             return false;
         }
@@ -81,7 +84,6 @@ namespace DalteVel
                     case "Smart":
                         Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GamingAPP.exe"), SmartArguments[_MyHotkeys.Type_index - 1]);
                         break;
-                    default: break;
                 }
             }
             catch (Exception ex)
