@@ -11,6 +11,7 @@ namespace GamingSuite.Tests.ICCSModule
             var clock = new Class_9();
             Assert.True(clock.ResetAllClocksAfterBoot());
             uint boot = clock.GetDefaultCpuFrequency();
+            Assert.NotEqual(0u, boot);
             Assert.Equal(boot, clock.GetCpuFrequency());
 
             Assert.True(clock.SetCpuFrequency("102000000"));
@@ -19,6 +20,38 @@ namespace GamingSuite.Tests.ICCSModule
 
             Assert.True(clock.ResetAllClocksAfterBoot());
             Assert.Equal(boot, clock.GetCpuFrequency());
+        }
+
+        [Fact]
+        public void Class_11_sets_reads_and_resets_the_cpu_clock()
+        {
+            var clock = new Class_11();
+            Assert.True(clock.ResetAllClocksAfterBoot());
+            uint boot = clock.GetDefaultCpuFrequency();
+            Assert.NotEqual(0u, boot);
+
+            Assert.True(clock.SetCpuFrequency("103000000"));
+            Assert.Equal(103000000u, new Class_11().GetCpuFrequency());
+
+            Assert.True(clock.ResetAllClocksAfterBoot());
+            Assert.Equal(boot, clock.GetCpuFrequency());
+        }
+
+        [Fact]
+        public void Null_empty_and_zero_frequencies_are_refused_and_change_nothing()
+        {
+            var clock9 = new Class_9();
+            var clock11 = new Class_11();
+            clock9.ResetAllClocksAfterBoot();
+            uint boot = clock9.GetCpuFrequency();
+            foreach (string value in new[] { null, "", "0" })
+            {
+                Assert.False(clock9.SetCpuFrequency(value));
+                Assert.False(clock11.SetCpuFrequency(value));
+            }
+            Assert.Equal(boot, clock11.GetCpuFrequency());
+            Assert.Throws<System.FormatException>(() => clock9.SetCpuFrequency("fast"));
+            Assert.Throws<System.OverflowException>(() => clock11.SetCpuFrequency("-5"));
         }
     }
 }
