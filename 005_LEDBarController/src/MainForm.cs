@@ -161,8 +161,9 @@ namespace LEDBarController
         }
 
         /// <summary>
-        /// The first show creates the handle but forces the form invisible. This keeps the hidden
-        /// form able to receive messages from the start.
+        /// The first call creates the handle but keeps the form invisible. This keeps the hidden
+        /// form able to receive messages from the start. A later show (Application.Run's) is undone
+        /// at once, so the form has loaded, which timers need under Mono, but never stays visible.
         /// </summary>
         protected override void SetVisibleCore(bool value)
         {
@@ -172,6 +173,10 @@ namespace LEDBarController
                 value = false;
             }
             base.SetVisibleCore(value);
+            if (value)
+            {
+                base.SetVisibleCore(false);
+            }
         }
     }
 }
