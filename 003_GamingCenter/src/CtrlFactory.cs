@@ -231,7 +231,7 @@ namespace GamingCenter
 
                 case ControlInfo.ControlType.SWOC:
                     {
-                        if (!OverClockingLibrary.OCDevice.CheckSWOCbuttonSupprot())
+                        if (!DragonFanController.DragonFanConfig.CheckHaveOCButtonModel(DragonFanController.Utility.RegistryUtil.GetModelName()))
                         {
                             return false;
                         }

@@ -128,12 +128,18 @@ namespace GamingCenter
 			WindowInteropHelper windowInteropHelper = new WindowInteropHelper(this);
 			hwndSrc = System.Windows.Interop.HwndSource.FromHwnd(windowInteropHelper.Handle);
 			hwndSrc.AddHook(this.WndProc);
+			// WM_WTSSESSION_CHANGE reaches the hook only once the window is registered for this
+			// session's notifications.
+			LEDBarLibrary.WtsAPI.WTSRegisterSessionNotification(windowInteropHelper.Handle, 0);
 		}
 
 		private void MainWindow_Closed(object sender, EventArgs e)
 		{
 			if (hwndSrc != null)
+			{
+				LEDBarLibrary.WtsAPI.WTSUnRegisterSessionNotification(hwndSrc.Handle);
 				hwndSrc.RemoveHook(this.WndProc);
+			}
 		}
 
 		

@@ -6,24 +6,17 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using GamingCenter.XML;
-using GamingCenter.ApplicationManager;
-using GamingCenter.VersionInfo;
 using System.Xml;
 using LEDBarLibrary;
-using GamingCenter.XPath;
 using System.Threading.Tasks;
 using GamingCenter.MultiLanguage;
 using GamingCenter.AudioEffect;
 using GamingCenter.CtrlDaulMonitor.Info;
 using GamingCenter.CtrlEZSWAP;
 using GamingCenter.CtrlEZSWAP.Info;
-using GamingCenter.CtrlEZSWAP.Info.Feature;
 using GamingCenter.ScenaMax;
 using GamingCenter.CtrlEZSWAP.Features.GameList;
 using GamingCenter.CtrlEZSWAP.Features.AutoUpdate;
-using OverClockingLibrary;
-using GamingCenter.CtrlEZSWAP.Features.AutoUpdate.Dictionary;
 
 using GamingCenter.CtrlEZSWAP.Features.OverClocking;
 using GamingCenter.Theme;
@@ -99,6 +92,7 @@ namespace GamingCenter.CtrlDaulMonitor
         public static string OverClockingGaming = "Gaming";
         public static string OverClockingSilent = "Silent";
 
+        public static string NahimicGamingMode = "Gaming";
         public static string NahimicMusicMode = "Music";
         public static string NahimicMovieMode = "Movie";
         public static string NahimicComMode = "Com";
@@ -197,6 +191,7 @@ namespace GamingCenter.CtrlDaulMonitor
             #endregion //OC Mode
 
             #region Nahimic Mode
+            NahimicGamingMode = LanguageProvider.FindString(LanguageProvider.ResourceType.EZSWAPAudio_Gaming);
             NahimicMusicMode = LanguageProvider.FindString(LanguageProvider.ResourceType.EZSWAPAudio_Music);
             NahimicMovieMode = LanguageProvider.FindString(LanguageProvider.ResourceType.EZSWAPAudio_Movie);
             NahimicComMode = LanguageProvider.FindString(LanguageProvider.ResourceType.EZSWAPAudio_Com);

@@ -130,7 +130,7 @@ namespace GamingCenter.CtrlInternetSharing
         };
 
         static string setupCmdStr = "netsh wlan set hostednetwork mode=allow ssid={0} key={1}";
-        static string startCmdStr = "netsh wlan start hosted network";
+        static string startCmdStr = "netsh wlan start hostednetwork";
         static string stopCmdStr = "netsh wlan stop hostednetwork";
         static string showInterfaceStr = "netsh interface show interface";
 
@@ -163,7 +163,7 @@ namespace GamingCenter.CtrlInternetSharing
         }
 
         /// <summary>
-        /// "netsh wlan start hosted network"
+        /// "netsh wlan start hostednetwork"
         /// </summary>
         public static string GetStartCMD()
         {

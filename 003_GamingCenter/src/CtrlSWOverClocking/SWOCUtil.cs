@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using GamingCenter.Helper;
-using GamingCenter.BLL.IVBModule;
 
 namespace GamingCenter.CtrlSWOverClocking
 {
@@ -27,9 +26,24 @@ namespace GamingCenter.CtrlSWOverClocking
             return ButtonEnabled;
         }
 
-        public void ApplyOCSetting(bool ocEnable)
+        /// <summary>
+        /// Sends the request, then waits in the background until the stored state reports the
+        /// requested value, for at most 5 seconds, and calls responded either way.
+        /// </summary>
+        public void ApplyOCSetting(bool ocEnable, Action responded)
         {
             CtrlHelper.ApplyOCSetting(ocEnable);
+
+            CheckResponseThread = new Thread(() =>
+            {
+                for (int i = 0; i < 10 && Runable && GetOCStatus() != ocEnable; i++)
+                {
+                    Thread.Sleep(500);
+                }
+                responded();
+            });
+            CheckResponseThread.IsBackground = true;
+            CheckResponseThread.Start();
         }
 
         /// <summary>

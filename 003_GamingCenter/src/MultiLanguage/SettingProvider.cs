@@ -24,7 +24,12 @@ namespace GamingCenter.MultiLanguage
 			DragonFanSwitchButtonHeight,
 			CustomSettingPanelFontSize,
 			UtilityTitleWidth,
-			EZSWAPModeButtonWidth
+			EZSWAPModeButtonWidth,
+			EZSWAPVolumnMuteTopMarge,
+			EZProfileCustomSettingFontSize,
+			AddGamingProfilePanelTitleFontSize,
+			EZProfileCustomHintFontSize,
+			EZProfileAddGameHintFontSize
 		}
 
 

@@ -31,6 +31,9 @@ namespace ScenaMax
         public static extern bool BitBlt(IntPtr hDestDC, int destX, int destY, int width, int height, IntPtr hSrcDC, int srcX, int srcY, uint dwRop);
 
         [DllImport("gdi32.dll", CharSet = CharSet.Auto)]
+        public static extern bool BitBlt(IntPtr hDestDC, int destX, int destY, int width, int height, IntPtr hSrcDC, int srcX, int srcY, TernaryRasterOperations dwRop);
+
+        [DllImport("gdi32.dll", CharSet = CharSet.Auto)]
         public static extern bool GetBitmapBits(IntPtr hBmp, uint cbBuffer, byte[] lpvBits);
 
         [DllImport("gdi32.dll", CharSet = CharSet.Auto)]
@@ -72,6 +75,14 @@ namespace ScenaMax
         /// when passed.
         /// </summary>
         public static long SRCCOPY = 0x00CC0020;       // dest = source
+
+        /// <summary>
+        /// Raster operations for BitBlt.
+        /// </summary>
+        public enum TernaryRasterOperations : uint
+        {
+            SRCCOPY = 0x00CC0020
+        }
         #endregion
     }
 }

@@ -949,12 +949,7 @@ namespace GamingCenter.CtrlDaulMonitor.Control
         {
             var instance = (ManagementBaseObject)e.NewEvent.Properties["TargetInstance"].Value;
 
-            var text = instance.GetText(TextFormat.Mof);
-
-            // The process id is taken as the text between the first pair of double quotes in the
-            // MOF rendering of TargetInstance; Convert.ToInt32 throws if that text is not a
-            // number.
-            string processID = text.Split('"')[1];
+            string processID = instance["ProcessId"].ToString();
 
             // GetProcessById throws ArgumentException if the process has already exited, which can
             // happen because events arrive up to 3 seconds after creation.

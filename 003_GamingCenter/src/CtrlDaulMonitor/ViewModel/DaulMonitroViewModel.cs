@@ -1,4 +1,5 @@
 using GamingCenter.CtrlDaulMonitor.Info;
+using GamingCenter.CtrlEZSWAP.Info;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,6 +19,10 @@ namespace GamingCenter.CtrlDaulMonitor.ViewModel
         private ObservableCollection<string> audioEffectList;
         private ObservableCollection<ThemeInfo> themeNameList;
         private ObservableCollection<string> visualEffectNameList;
+        private ObservableCollection<string> ledModeList;
+        private ObservableCollection<GamingProfileInfo> gamingProfileList = new ObservableCollection<GamingProfileInfo>();
+        private GamingProfileInfo customProfile;
+        private bool controlEnabled = true;
         /// <summary>
         /// 1 means fully opaque.
         /// </summary>
@@ -39,6 +44,7 @@ namespace GamingCenter.CtrlDaulMonitor.ViewModel
             initThemeNameList();
             initAudioEffectList();
             initOCEffectList();
+            initLEDModeList();
         }
 
         #endregion
@@ -103,6 +109,49 @@ namespace GamingCenter.CtrlDaulMonitor.ViewModel
                 RaisePropertyChanged("VisualEffectNameList");
             }
         }
+
+        public ObservableCollection<string> LEDModeList
+        {
+            get { return ledModeList; }
+            set
+            {
+                ledModeList = value;
+                RaisePropertyChanged("LEDModeList");
+            }
+        }
+
+        public ObservableCollection<GamingProfileInfo> GamingProfileList
+        {
+            get { return gamingProfileList; }
+            set
+            {
+                gamingProfileList = value;
+                RaisePropertyChanged("GamingProfileList");
+            }
+        }
+
+        public GamingProfileInfo CustomProfile
+        {
+            get { return customProfile; }
+            set
+            {
+                customProfile = value;
+                RaisePropertyChanged("CustomProfile");
+            }
+        }
+
+        /// <summary>
+        /// False while mode switching is off and the settings are locked.
+        /// </summary>
+        public bool ControlEnabled
+        {
+            get { return controlEnabled; }
+            set
+            {
+                controlEnabled = value;
+                RaisePropertyChanged("ControlEnabled");
+            }
+        }
         #endregion
 
         #region GetDataList
@@ -158,6 +207,26 @@ namespace GamingCenter.CtrlDaulMonitor.ViewModel
             OCModeList = dataList;
         }
 
+
+        /// <summary>
+        /// 取得LED模式的ListBox<string>
+        /// </summary>
+        private void initLEDModeList()
+        {
+            ObservableCollection<string> dataList = new ObservableCollection<string>()
+            {
+                ModeFeatures.LEDStaticMode,
+                ModeFeatures.LEDBreathingMode,
+                ModeFeatures.LEDAudioMode,
+                ModeFeatures.LEDGradientMode,
+                ModeFeatures.LEDRandomMode,
+                ModeFeatures.LEDRainbowMode,
+                ModeFeatures.LEDMeteorMode,
+                ModeFeatures.LEDLightningMode,
+                ModeFeatures.LEDMarqueeMode,
+            };
+            LEDModeList = dataList;
+        }
         #endregion
 
         #region

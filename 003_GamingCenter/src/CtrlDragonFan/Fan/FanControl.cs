@@ -174,10 +174,10 @@ namespace GamingCenter.CtrlDragonFan.Fan
         /// </summary>
         private static void ReadCustomRegistryValue()
         {
-            string firstTemperature;
-            string firstFanSpeed;
-            string secondTemperature;
-            string secondFanSpeed;
+            string firstTemperature = null;
+            string firstFanSpeed = null;
+            string secondTemperature = null;
+            string secondFanSpeed = null;
             bool result = RegistryUtil.TryGetKeyValue(DragonFanConfig.SilentFanSubKeyName, KeyName_FirstTemperature, out firstTemperature) &&
                           RegistryUtil.TryGetKeyValue(DragonFanConfig.SilentFanSubKeyName, KeyName_FirstFanSpeed, out firstFanSpeed) &&
                           RegistryUtil.TryGetKeyValue(DragonFanConfig.SilentFanSubKeyName, KeyName_SecondTemperature, out secondTemperature) &&

@@ -89,8 +89,8 @@ namespace GamingCenter.CtrlDragonFan.Utility
         }
 
         /// <summary>
-        /// Tests the subkey under CurrentUser but creates "DragonFan" under LocalMachine\SOFTWARE,
-        /// which needs write access there. The opened keys are not disposed.
+        /// Creates the subkey under CurrentUser, where every read and write looks for it, when it
+        /// is missing. The opened keys are not disposed.
         /// </summary>
         public static bool CreatRegistryKey(string subKeyName)
         { 
@@ -99,7 +99,7 @@ namespace GamingCenter.CtrlDragonFan.Utility
 
             if (null == root)
             {
-                root = Registry.LocalMachine.OpenSubKey("SOFTWARE", true).CreateSubKey("DragonFan");
+                root = Registry.CurrentUser.CreateSubKey(subKeyName);
                 if (root != null)
                 {
                     result = true;

@@ -222,7 +222,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Circle,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
 
 
             };
@@ -236,7 +235,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Square,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
             };
 
             //cpu fan
@@ -281,7 +279,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Circle,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
 
 
             };
@@ -295,7 +292,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Square,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
             };
 
             //cpu fan
@@ -339,7 +335,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Circle,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
 
 
             };
@@ -353,7 +348,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Square,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
             };
 
             //cpu fan
@@ -397,7 +391,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Circle,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
 
 
             };
@@ -411,7 +404,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Square,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
             };
 
             //cpu fan
@@ -455,7 +447,6 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 MarkerType = MarkerType.Circle,
                 MarkerStrokeThickness = 5,
                 CanTrackerInterpolatePoints = false,
-                Smooth = false
             };
 
             // Only a value of exactly 100 is lowered to 99. A value such as 101, or any value

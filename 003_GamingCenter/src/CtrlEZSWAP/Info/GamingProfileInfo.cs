@@ -2,9 +2,7 @@ using GamingCenter.CtrlDaulMonitor;
 using GamingCenter.CtrlDaulMonitor.Info;
 
 using Microsoft.Win32;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Controls;
 using System.ComponentModel;
 
 namespace GamingCenter.CtrlEZSWAP.Info
@@ -79,7 +77,7 @@ namespace GamingCenter.CtrlEZSWAP.Info
             set
             {
                 isCustomProfile = value;
-                RaisePropertyChanged("IsCustonProfile");
+                RaisePropertyChanged("IsCustomProfile");
             }
             get
             {

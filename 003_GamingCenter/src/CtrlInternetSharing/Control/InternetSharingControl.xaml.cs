@@ -1,4 +1,3 @@
-using GamingCenter.Opt;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,5 @@
 using GamingCenter.Interface;
 using LEDBarLibrary;
-using Openxml.Config;
 using System;
 using System.Windows;
 using System.Windows.Controls;

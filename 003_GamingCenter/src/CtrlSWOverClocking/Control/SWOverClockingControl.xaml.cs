@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using GamingCenter.Helper;
-using GamingCenter.BLL.IVBModule;
 using GamingCenter.Interface;
 
 namespace GamingCenter.CtrlSWOverClocking.Control
@@ -55,12 +54,12 @@ namespace GamingCenter.CtrlSWOverClocking.Control
         /// <summary>
         /// The Off button is visible only while overclocking is off, so clicking it requests
         /// enabling. Both buttons then stay disabled until UpdateUI runs, which happens through
-        /// CheckOCStatuse.
+        /// CheckOCStatuse once the controller has answered or the wait in SWOCUtil has ended.
         /// </summary>
         private void OCBtnOff_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             disableOCBtn();
-            ocUtil.ApplyOCSetting(true);
+            ocUtil.ApplyOCSetting(true, () => Dispatcher.Invoke(CheckOCStatuse));
         }
 
         /// <summary>
@@ -70,7 +69,7 @@ namespace GamingCenter.CtrlSWOverClocking.Control
         private void OCBtnOn_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             disableOCBtn();
-            ocUtil.ApplyOCSetting(false);
+            ocUtil.ApplyOCSetting(false, () => Dispatcher.Invoke(CheckOCStatuse));
         }
         #endregion
 

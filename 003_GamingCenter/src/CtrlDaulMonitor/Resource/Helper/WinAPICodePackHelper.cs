@@ -1,5 +1,4 @@
 using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 

@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Windows.Media;
 using System.ComponentModel;
 
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace GamingCenter.CtrlEZSWAP.Features.EnhanceResources
 {
@@ -25,7 +24,7 @@ namespace GamingCenter.CtrlEZSWAP.Features.EnhanceResources
             set
             {
                 resource = value;
-                RaisePropertyChanged("Handle");
+                RaisePropertyChanged("Resource");
             }
             get { return resource; }
         }

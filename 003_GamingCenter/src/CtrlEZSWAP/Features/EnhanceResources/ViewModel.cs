@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace GamingCenter.CtrlEZSWAP.Features.EnhanceResources
 {

@@ -5,9 +5,7 @@ using System.Linq;
 using System.IO;
 
 using Microsoft.Win32;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Controls;
 
 using System.Xml;
 
