@@ -1,0 +1,85 @@
+using System.Threading;
+using System.Windows.Forms;
+using GamingCenter.CtrlDragonFan;
+using GamingCenter.CtrlDragonFan.Fan;
+using Microsoft.Win32;
+using SilentFanController;
+using Xunit;
+
+namespace GamingSuite.Tests.GamingCenter
+{
+    public class DragonFanTests
+    {
+        private const string FanKey = @"Software\DragonFan";
+
+        [Fact]
+        public void The_custom_curve_is_stored_for_the_user_and_its_mode_sent_to_the_fan_controller()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(FanKey, false);
+            Assert.True(DragonFanConfig.SetInitialRegistry());
+            Assert.True(DragonFanConfig.IsInitializedByCurrentUser());
+
+            FanControllerForm controller = null;
+            ManualResetEventSlim created = new ManualResetEventSlim();
+            Thread ui = new Thread(() =>
+            {
+                controller = new FanControllerForm(0, 50);
+                created.Set();
+                Application.Run(controller);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(created.Wait(10000));
+            try
+            {
+                FanControl.CurPointATemp = 60;
+                FanControl.CurPointAFanSpeed = 50;
+                FanControl.CurPointBTemp = 90;
+                FanControl.CurPointBFanSpeed = 100;
+                Assert.True(FanControl.EnableCustomMode());
+                for (int i = 0; i < 100 && controller.Mode != (int)FanEnum.FanMode.MODE_CUSTOM; i++)
+                {
+                    Thread.Sleep(50);
+                }
+                Assert.Equal((int)FanEnum.FanMode.MODE_CUSTOM, controller.Mode);
+            }
+            finally
+            {
+                controller.Invoke(new MethodInvoker(controller.Close));
+                ui.Join(10000);
+            }
+
+            FanControl.Mode = FanEnum.FanMode.MODE_SILENT;
+            FanControl.CurPointATemp = 50;
+            FanControl.CurPointBFanSpeed = 40;
+            FanControl.InitSetting();
+            Assert.Equal(FanEnum.FanMode.MODE_CUSTOM, FanControl.Mode);
+            Assert.Equal(60, FanControl.CurPointATemp);
+            Assert.Equal(50, FanControl.CurPointAFanSpeed);
+            Assert.Equal(90, FanControl.CurPointBTemp);
+            Assert.Equal(100, FanControl.CurPointBFanSpeed);
+        }
+
+        [Fact]
+        public void A_bad_stored_mode_reads_as_silent_and_keep_setting_off_skips_the_restore()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(FanKey, false);
+            DragonFanConfig.SetInitialRegistry();
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(FanKey))
+            {
+                key.SetValue("Mode", "fast");
+                Assert.Equal(FanEnum.FanMode.MODE_SILENT, FanControl.ReadSetting());
+
+                key.SetValue("Mode", (int)FanEnum.FanMode.MODE_GAMING);
+                key.SetValue("KeepSetting", 0);
+                key.SetValue("FirstTemperature", "hot");
+            }
+
+            FanControl.Mode = FanEnum.FanMode.MODE_STANDARD;
+            FanControl.CurPointATemp = 70;
+            FanControl.InitSetting();
+            Assert.Equal(FanEnum.FanMode.MODE_STANDARD, FanControl.Mode);
+            Assert.Equal(70, FanControl.CurPointATemp);
+        }
+    }
+}
