@@ -396,7 +396,7 @@ namespace Gaming_APP
 			// Does nothing until InitData has created the memory DC.
 			if (m_hMemDC != IntPtr.Zero)
 			{
-				Gdi32dll.BitBlt(m_hMemDC, 0, 0, m_nScreenWidth, m_nScreenHeight, m_hDesktopDC, 0, 0, Gdi32dll.SRCCOPY);
+				Gdi32dll.BitBlt(m_hMemDC, 0, 0, m_nScreenWidth, m_nScreenHeight, m_hDesktopDC, 0, 0, (uint)Gdi32dll.SRCCOPY);
 				Gdi32dll.GetBitmapBits(m_hMemBmp, (uint)(m_nScreenWidth * m_nScreenHeight * 4), m_pMemBuffer);
 				HdrToTable(ref m_pMemBuffer, m_nScreenWidth, m_nScreenHeight, ref m_bufferedTable, false);
 				for (int i = 0; i < curveLines; i++)

@@ -373,7 +373,7 @@ namespace Gaming_APP
                         VGAName2 = List_WMI_VGA[1].Name.Replace("AMD Radeon (TM) ", "");
 
                         ResourceDictionary dict2 = new ResourceDictionary();
-                        dict.Add("VGA2", VGAName2);
+                        dict2.Add("VGA2", VGAName2);
                         App_Content.Resources.MergedDictionaries.Add(dict2);
                     }
                 }

@@ -51,7 +51,8 @@ namespace Gaming_APP
             Registry.DeleteKeyValue("", "Port");
 
             Listening = false;
-            HttpServer.Stop();
+            if (HttpServer != null)
+                HttpServer.Stop();
         }
         #endregion
         #region"StartListener"

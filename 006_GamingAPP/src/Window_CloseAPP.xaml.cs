@@ -199,7 +199,7 @@ namespace Gaming_APP
         {
             if (System.IO.File.Exists(fileName))
             {
-                System.Drawing.Icon ico = Icon.ExtractAssociatedIcon(fileName);
+                System.Drawing.Icon ico = System.Drawing.Icon.ExtractAssociatedIcon(fileName);
                 return Imaging.CreateBitmapSourceFromHIcon(
                                             ico.Handle,
                                             new Int32Rect(0, 0, ico.Width, ico.Height),

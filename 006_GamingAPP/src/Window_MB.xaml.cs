@@ -43,7 +43,7 @@ namespace Gaming_APP
 
         private void Button_Close_Click(object sender, RoutedEventArgs e)
         {
-            App_Content.LogMessage.CloseAPP();
+            App_Content.CloseAPP();
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Gaming_APP
 
         private void Button_Close_Click(object sender, RoutedEventArgs e)
         {
-            this.App_Content.LogMessage.CloseAPP();
+            this.App_Content.CloseAPP();
         }
 
         private void Button_Mini_Click(object sender, RoutedEventArgs e)
