@@ -176,7 +176,8 @@ namespace Gaming_APP
             Fun_MB = new Class_Fun_MB(this);
             Fun_VGA = new Class_Fun_VGA(this);
             Support_MB = bCfg && Fun_MB.Compare_Support_MB(Support_Cfg.List_Motherboard);
-            Support_ASUS_MB = (Fun_MB.MB_Info.Manufacturer ?? "").ToUpper().IndexOf("ASUS") >= 0;
+            Support_ASUS_MB = Fun_MB.MB_Info.Manufacturer.ToUpper().IndexOf("ASUS") >= 0;
+            LogMessage.WriteErrLog("Motherboard : " + Fun_MB.MB_Info.Manufacturer + " " + Fun_MB.MB_Info.Product);
             Support_VGA = bCfg && Fun_VGA.Compare_Support_VGA(Support_Cfg.List_Graphics, Support_Cfg.List_GraphicsNumber) && Fun_VGA.Init_VGA();
             strColorSkin = Fun_VGA.iColorSkin == -1 ? "Snow/" : "";
             LogMessage.WriteErrLog("Support MB : " + Support_MB + ", Support VGA : " + Support_VGA);
@@ -186,15 +187,15 @@ namespace Gaming_APP
             if (Support_VGA)
                 ApplyVGAMode(VGA_Mode.Equals("None") ? (Fun_VGA.Default_OCMode ? "OC" : "Gaming") : VGA_Mode);
 
-            // Display scenes: the saved scene and custom ramp come from the scene manager's store.
-            if (scena.Init())
-            {
-                CurrentScene = scena.CurrentScene;
-                customSliderValue = ScenaMaxManager.savedCustomSliderValue;
-                customRGBSelection = ScenaMaxManager.savedCustomRGBSelection;
-                rampCustom = ScenaMaxManager.rampCustom;
-                DesktopDC = ScenaMaxManager.DesktopDC;
-            }
+            // Display scenes: the saved scene and custom sliders come from the scene manager's
+            // store, which holds the four default rows even when the screen's ramp cannot be read.
+            if (!scena.Init())
+                LogMessage.WriteErrLog("Display gamma ramp unavailable.");
+            CurrentScene = scena.CurrentScene;
+            customSliderValue = ScenaMaxManager.savedCustomSliderValue;
+            customRGBSelection = ScenaMaxManager.savedCustomRGBSelection;
+            rampCustom = ScenaMaxManager.rampCustom;
+            DesktopDC = ScenaMaxManager.DesktopDC;
 
             // LED parts and the phone companion settings of the support library.
             CLEDParser.LoadData();
@@ -214,8 +215,20 @@ namespace Gaming_APP
                 case "-vr": window_VR.Show(); break;
             }
 
+            // The phone companion server: a failure there (no address, port or permission) is
+            // logged and leaves the rest of the app running.
             WebServer = new Class_Web_Server(this);
-            new Thread(WebServer.StartListener) { IsBackground = true }.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    WebServer.StartListener();
+                }
+                catch (Exception ex)
+                {
+                    LogMessage.WriteErrLog(ex);
+                }
+            }) { IsBackground = true }.Start();
 
             App_Status = true;
             Timer_Monitor = new DispatcherTimer() { Interval = TimeSpan.FromSeconds(1) };
@@ -230,6 +243,8 @@ namespace Gaming_APP
         private void CreateWindows()
         {
             window_Combo_2 = new Window_Combo_2(this);
+            // The older-style windows (information, introduction) are resized by this ratio.
+            Adjust_UI_DPI.Detect_Screen_DPI(window_Combo_2, 2);
             window_Function_Select = new Window_Function_Select(this);
             window_Information = new Window_Information(this);
             window_OSD_Info = new Window_OSD_Info(this);
@@ -394,10 +409,15 @@ namespace Gaming_APP
             {
                 if (process.ProcessName.IndexOf("Afterburner", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    new Window_VGA_FanMonitor_Alert(this) { WindowStartupLocation = WindowStartupLocation.CenterScreen }.ShowDialog();
+                    AskFanControl();
                     return;
                 }
             }
+        }
+
+        private void AskFanControl()
+        {
+            new Window_VGA_FanMonitor_Alert(this) { WindowStartupLocation = WindowStartupLocation.CenterScreen }.ShowDialog();
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Management;
 using Microsoft.Win32;
 using MicroStar.OverClock.ActiveX.method;
 
@@ -29,20 +28,9 @@ namespace Gaming_APP
         {
             this.App_Content = App_Content;
             SDK_Version = OverClock.SDKVersion;
-            try
-            {
-                foreach (ManagementObject mo in new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_BaseBoard").Get())
-                {
-                    MB_Info.Manufacturer = Convert.ToString(mo["Manufacturer"]);
-                    MB_Info.Product = Convert.ToString(mo["Product"]);
-                    MB_Info.Version = Convert.ToString(mo["Version"]);
-                }
-            }
-            catch (Exception e)
-            {
-                App_Content.LogMessage.WriteErrLog(e);
-            }
-            App_Content.LogMessage.WriteErrLog("Motherboard : " + MB_Info.Manufacturer + " " + MB_Info.Product);
+            MB_Info.Manufacturer = App.WMIValue("root\\CIMV2", "SELECT Manufacturer FROM Win32_BaseBoard", "Manufacturer", "");
+            MB_Info.Product = App.WMIValue("root\\CIMV2", "SELECT Product FROM Win32_BaseBoard", "Product", "");
+            MB_Info.Version = App.WMIValue("root\\CIMV2", "SELECT Version FROM Win32_BaseBoard", "Version", "");
         }
 
         /// <summary>
@@ -69,13 +57,12 @@ namespace Gaming_APP
         }
 
         /// <summary>
-        /// The board takes an OC mode at its next boot, so callers restart the computer after it
-        /// (bRestart) or leave it for the next start.
+        /// The board takes the OC mode at its next boot; bRestart tells that the caller restarts
+        /// the computer right after.
         /// </summary>
         public void Set_OC_Mode(bool bRestart)
         {
             SetMode("OC");
-            App_Content.LogMessage.WriteErrLog("MB OC mode" + (bRestart ? ", restart follows." : "."));
         }
 
         public void Set_Gaming_Mode()
