@@ -1,6 +1,6 @@
 // Mono-only stand-in for WPF's PresentationFramework, which Mono lacks. It holds just the base
-// class of the programs' App classes, so that classes holding an App (Class_Registry) load under
-// Mono in the tests. It is copied beside the test assemblies only; Windows builds use real WPF.
+// classes of the programs' App and windows, so that classes holding an App (Class_Registry) load
+// under Mono in the tests. It is copied beside the test assemblies only; Windows builds use real WPF.
 namespace System.Windows
 {
     public class Application
@@ -11,6 +11,10 @@ namespace System.Windows
     }
 
     public class StartupEventArgs : EventArgs
+    {
+    }
+
+    public class Window
     {
     }
 }
