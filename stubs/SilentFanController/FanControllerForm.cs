@@ -1,8 +1,8 @@
 // Stand-in for SilentFanController, the fan controller program that 001, 003 and 005 address by its
 // window title and exe name (not in the repo; it drives the fan hardware). A hidden window titled
-// "SilentFanController" that records the fan mode it is sent (WM 0x0471) and, while asked
-// (WM 0x0472 wParam 0x38 on, 0x39 off), writes a CPU temperature, once a second, to
-// HKCU\Software\DragonFan\CPUTemperature.
+// "SilentFanController" that records the fan mode it is sent (WM 0x0471) and, when asked to read the
+// CPU temperature (WM 0x0472 wParam 0x38), writes it to HKCU\Software\DragonFan\CPUTemperature;
+// wParam 0x39 ends the reading.
 // Start: SilentFanController.exe [mode] [--temperature N]; N defaults to 50 (°C).
 using System;
 using System.Windows.Forms;
@@ -17,16 +17,12 @@ namespace SilentFanController
         private const int CMD_READ_CPU_TEMPERATURE_ON = 0x38;
         private const int CMD_READ_CPU_TEMPERATURE_OFF = 0x39;
 
-        private readonly Timer TemperatureTimer = new Timer();
-
         public FanControllerForm(int mode, int temperature)
         {
             Text = "SilentFanController";
             ShowInTaskbar = false;
             Mode = mode;
             Temperature = temperature;
-            TemperatureTimer.Interval = 1000;
-            TemperatureTimer.Tick += (sender, e) => WriteTemperature();
             CreateHandle();
         }
 
@@ -35,7 +31,12 @@ namespace SilentFanController
         /// </summary>
         public int Mode { get; private set; }
 
-        public int Temperature { get; set; }
+        public int Temperature { get; private set; }
+
+        /// <summary>
+        /// Between a read-temperature ON and OFF command.
+        /// </summary>
+        public bool Reading { get; private set; }
 
         protected override void SetVisibleCore(bool value)
         {
@@ -51,12 +52,12 @@ namespace SilentFanController
             }
             else if (m.Msg == WM_CMD_EVENT && m.WParam.ToInt32() == CMD_READ_CPU_TEMPERATURE_ON)
             {
+                Reading = true;
                 WriteTemperature();
-                TemperatureTimer.Start();
             }
             else if (m.Msg == WM_CMD_EVENT && m.WParam.ToInt32() == CMD_READ_CPU_TEMPERATURE_OFF)
             {
-                TemperatureTimer.Stop();
+                Reading = false;
             }
             base.WndProc(ref m);
         }
