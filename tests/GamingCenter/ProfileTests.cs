@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using GamingCenter;
 using GamingCenter.CtrlDaulMonitor;
 using GamingCenter.CtrlEZSWAP.Features.GameList;
@@ -16,7 +17,31 @@ namespace GamingSuite.Tests.GamingCenter
     public class ProfileTests : IDisposable
     {
         private const string UninstallKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\UnInstall";
-        private static readonly string ProfileFolder = AppSetting.APPFolder + "\\GamingProfile";
+        private static readonly string Supports = ProfileFile("Supports.xml");
+        private static readonly string GamingProfile = ProfileFile("GamingProfile.xml");
+        private static readonly string CustomGameList = ProfileFile("CustomGameList.xml");
+
+        [DllImport("libc")]
+        private static extern int symlink(string target, string linkPath);
+
+        /// <summary>
+        /// The path of a file in the program's GamingProfile folder. On Linux the program's "\"
+        /// paths are plain file names, while XmlDocument.Load reads them as URIs with "/": the "\"
+        /// name is linked to the "/" path, so both reach one file (a link to a missing file counts as
+        /// a file there).
+        /// </summary>
+        private static string ProfileFile(string name)
+        {
+            string path = AppSetting.APPFolder + "\\GamingProfile\\" + name;
+            if (Path.DirectorySeparatorChar == '\\')
+            {
+                return path;
+            }
+            string real = path.Replace('\\', '/');
+            Directory.CreateDirectory(Path.GetDirectoryName(real));
+            symlink(real, path);
+            return real;
+        }
 
         public ProfileTests()
         {
@@ -39,22 +64,21 @@ namespace GamingSuite.Tests.GamingCenter
                 key.SetValue("DisplayName", "Sample Shooter");
                 key.SetValue("SystemComponent", 1);
             }
-            Directory.CreateDirectory(ProfileFolder);
-            File.WriteAllText(ProfileFolder + "\\Supports.xml",
+            File.WriteAllText(Supports,
                 "<GameList><Game Name=\"Sample Racer\" ExecuteFileName=\"racer\"/>" +
                 "<Game Name=\"Sample Shooter\" ExecuteFileName=\"shooter\"/>" +
                 "<Game Name=\"Sample Chess\" ExecuteFileName=\"chess\"/></GameList>");
-            File.Delete(ProfileFolder + "\\GamingProfile.xml");
-            File.Delete(ProfileFolder + "\\CustomGameList.xml");
+            File.Delete(GamingProfile);
+            File.WriteAllText(CustomGameList, "<GameList/>");
             ClearGameLists();
         }
 
         public void Dispose()
         {
             Registry.LocalMachine.DeleteSubKeyTree(UninstallKey, false);
-            File.Delete(ProfileFolder + "\\Supports.xml");
-            File.Delete(ProfileFolder + "\\GamingProfile.xml");
-            File.Delete(ProfileFolder + "\\CustomGameList.xml");
+            File.Delete(Supports);
+            File.Delete(GamingProfile);
+            File.Delete(CustomGameList);
             ClearGameLists();
         }
 
@@ -127,13 +151,13 @@ namespace GamingSuite.Tests.GamingCenter
         [Fact]
         public void An_unreadable_profile_file_is_replaced_by_the_default_one()
         {
-            File.WriteAllText(ProfileFolder + "\\GamingProfile.xml", "<GamingProfile><ModeList>");
+            File.WriteAllText(GamingProfile, "<GamingProfile><ModeList>");
             ModeFeatures features = new ModeFeatures();
 
             features.LoadGamingProfile();
 
             Assert.Same(features.WorkingProfile, features.CurrentGProfile);
-            Assert.Contains("WorkingMode", File.ReadAllText(ProfileFolder + "\\GamingProfile.xml"));
+            Assert.Contains("WorkingMode", File.ReadAllText(GamingProfile));
         }
     }
 }
