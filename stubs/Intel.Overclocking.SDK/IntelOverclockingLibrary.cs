@@ -20,10 +20,19 @@ namespace Intel.Overclocking.SDK
     public class IntelOverclockingLibrary : IIntelOverclockingLibrary
     {
         private readonly Service service = new Service();
+        private readonly SystemInfoLibrary systemInfoLib = new SystemInfoLibrary();
+        private readonly TuningLibrary tuningLib;
+        private readonly MonitoringLibrary monitoringLib;
 
-        public SystemInfoLibrary SystemInfoLib { get { return service.Ready(new SystemInfoLibrary()); } }
-        public TuningLibrary TuningLib { get { return service.Ready(new TuningLibrary(service)); } }
-        public MonitoringLibrary MonitoringLib { get { return service.Ready(new MonitoringLibrary(service)); } }
+        public IntelOverclockingLibrary()
+        {
+            tuningLib = new TuningLibrary(service);
+            monitoringLib = new MonitoringLibrary(service);
+        }
+
+        public SystemInfoLibrary SystemInfoLib { get { return service.Ready(systemInfoLib); } }
+        public TuningLibrary TuningLib { get { return service.Ready(tuningLib); } }
+        public MonitoringLibrary MonitoringLib { get { return service.Ready(monitoringLib); } }
 
         public void Initialize()
         {
