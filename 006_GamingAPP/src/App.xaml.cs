@@ -185,7 +185,7 @@ namespace Gaming_APP
             MB_Mode = ModeOrNone(Registry.GetKeyValue("", "MB_Mode"));
             VGA_Mode = ModeOrNone(Registry.GetKeyValue("", "VGA_Mode"));
             if (Support_VGA)
-                ApplyVGAMode(VGA_Mode.Equals("None") ? (Fun_VGA.Default_OCMode ? "OC" : "Gaming") : VGA_Mode);
+                ApplyVGAMode(VGA_Mode.Equals("None") ? (Fun_VGA.Default_OCMode ? "OC" : "Gaming") : VGA_Mode, true);
 
             // Display scenes: the saved scene and custom sliders come from the scene manager's
             // store, which holds the four default rows even when the screen's ramp cannot be read.
@@ -297,17 +297,18 @@ namespace Gaming_APP
         }
 
         /// <summary>
-        /// Puts the cards in a mode again without touching the SNow state or asking about other
-        /// fan tools.
+        /// Puts the cards in a mode ("None" leaves them alone); with bAuto, as when the mode is
+        /// put back rather than chosen, the SNow state is kept and other fan tools are not asked
+        /// about.
         /// </summary>
-        public void ApplyVGAMode(string sMode)
+        public void ApplyVGAMode(string sMode, bool bAuto)
         {
             if (sMode.Equals("OC"))
-                Fun_VGA.Set_OC_Mode(true);
+                Fun_VGA.Set_OC_Mode(bAuto);
             else if (sMode.Equals("Gaming"))
-                Fun_VGA.Set_Gaming_Mode(true);
+                Fun_VGA.Set_Gaming_Mode(bAuto);
             else if (sMode.Equals("Silent"))
-                Fun_VGA.Set_Silent_Mode(true);
+                Fun_VGA.Set_Silent_Mode(bAuto);
         }
 
         private void Timer_Monitor_Tick(object sender, EventArgs e)

@@ -75,7 +75,10 @@ namespace Gaming_APP
             SetMode("Silent");
         }
 
-        private void SetMode(string sMode)
+        /// <summary>
+        /// sMode is "OC", "Gaming" or "Silent".
+        /// </summary>
+        public void SetMode(string sMode)
         {
             App_Content.MB_Mode = sMode;
             App_Content.Registry.SetKeyValue("", "MB_Mode", sMode, RegistryValueKind.String);

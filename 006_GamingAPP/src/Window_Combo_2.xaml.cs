@@ -357,22 +357,10 @@ namespace Gaming_APP
                 return;
             }
             if (bBoard)
-            {
-                if (sMode.Equals("OC"))
-                    App_Content.Fun_MB.Set_OC_Mode(true);
-                else if (sMode.Equals("Gaming"))
-                    App_Content.Fun_MB.Set_Gaming_Mode();
-                else
-                    App_Content.Fun_MB.Set_Silent_Mode();
-            }
+                App_Content.Fun_MB.SetMode(sMode);
             if (App_Content.Support_VGA)
             {
-                if (sMode.Equals("OC"))
-                    App_Content.Fun_VGA.Set_OC_Mode();
-                else if (sMode.Equals("Gaming"))
-                    App_Content.Fun_VGA.Set_Gaming_Mode();
-                else
-                    App_Content.Fun_VGA.Set_Silent_Mode();
+                App_Content.ApplyVGAMode(sMode, false);
                 CheckBox_GPU_Clock_Caption.IsChecked = false;
             }
             InitialModeMark();
@@ -426,7 +414,7 @@ namespace Gaming_APP
             CheckBox_GPU_Clock_Caption.IsChecked = bCheck;
             Class_Fun_VGA Fun_VGA = App_Content.Fun_VGA;
             if (!bCheck)
-                App_Content.ApplyVGAMode(App_Content.VGA_Mode);
+                App_Content.ApplyVGAMode(App_Content.VGA_Mode, true);
             else
             {
                 if (Fun_VGA.Init_VGA_AMD_Status && Fun_VGA.ADL_FN != null) Fun_VGA.ADL_FN.Set_OC_Mode();
