@@ -1,8 +1,7 @@
 // Stand-in for the client of the hotkey driver service that Gaming Hotkey (007) commands: the
-// service and its driver (a device) are not available here. It records each command it is sent,
-// in order, and prints it; nothing else acts on it.
+// service and its driver (a device) are not available here. It prints each command it is sent;
+// nothing else acts on it.
 using System;
-using System.Collections.Generic;
 
 namespace DalteVel
 {
@@ -15,11 +14,8 @@ namespace DalteVel
 
     public class ServiceClient
     {
-        public List<ServiceCommand> Sent = new List<ServiceCommand>();
-
         public void Execute(ServiceCommand command)
         {
-            Sent.Add(command);
             Console.WriteLine("Hotkey service: " + command);
         }
     }
