@@ -231,7 +231,7 @@ namespace GamingCenter
 
                 case ControlInfo.ControlType.SWOC:
                     {
-                        if (!DragonFanController.DragonFanConfig.CheckHaveOCButtonModel(DragonFanController.Utility.RegistryUtil.GetModelName()))
+                        if (!DragonFanController.DragonFanConfig.CheckHaveOCButtonModel(GamingCenter.AppSetting.CurrentModeName))
                         {
                             return false;
                         }
