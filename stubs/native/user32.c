@@ -47,11 +47,6 @@ void *FindWindow(const char *lpClassName, const char *lpWindowName)
     return (void *)w;
 }
 
-void *FindWindowA(const char *lpClassName, const char *lpWindowName)
-{
-    return FindWindow(lpClassName, lpWindowName);
-}
-
 int PostMessage(void *hWnd, unsigned int Msg, int wParam, int lParam)
 {
     Display *dpy;
@@ -72,9 +67,4 @@ int PostMessage(void *hWnd, unsigned int Msg, int wParam, int lParam)
     sent = XSendEvent(dpy, (Window)hWnd, False, NoEventMask, &ev);
     XCloseDisplay(dpy);
     return sent != 0;
-}
-
-int PostMessageA(void *hWnd, unsigned int Msg, int wParam, int lParam)
-{
-    return PostMessage(hWnd, Msg, wParam, lParam);
 }
