@@ -1,12 +1,12 @@
 using System;
-using System.IO;
 
 namespace Gaming_APP.Class
 {
     /// <summary>
     /// Reads values from an INI file, as GetPrivateProfileString does: sections and keys are
-    /// matched without regard to case, the file is read on each call, and a missing file, section
-    /// or key gives the default. Shared by GamingAPP and StartGamingAPP.
+    /// matched without regard to case, the file is read on each call (through InIFileHelper's
+    /// section reader), and a missing file, section or key gives the default. Shared by GamingAPP,
+    /// GamingHotkey and StartGamingAPP.
     /// </summary>
     public class Class_INI
     {
@@ -24,24 +24,10 @@ namespace Gaming_APP.Class
 
         public string IniReadValue(string Section, string Key, string Default)
         {
-            if (!File.Exists(Path))
-                return Default;
-
-            bool inSection = false;
-            foreach (string rawLine in File.ReadAllLines(Path))
+            foreach (string line in new InIFileHelper(Path).ReadSectionKeys(Section))
             {
-                string line = rawLine.Trim();
-                if (line.Length == 0 || line.StartsWith(";"))
-                    continue;
-
-                if (line.StartsWith("[") && line.EndsWith("]"))
-                {
-                    inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), Section, StringComparison.OrdinalIgnoreCase);
-                    continue;
-                }
-
                 int separator = line.IndexOf('=');
-                if (inSection && separator > 0 && string.Equals(line.Substring(0, separator).Trim(), Key, StringComparison.OrdinalIgnoreCase))
+                if (separator > 0 && string.Equals(line.Substring(0, separator).Trim(), Key, StringComparison.OrdinalIgnoreCase))
                     return line.Substring(separator + 1).Trim();
             }
             return Default;
