@@ -82,7 +82,7 @@ namespace WMIHookFnLib
             }
         }
 
-        [DllImport("User32.dll", CharSet = CharSet.Unicode)]
+        [DllImport("User32.dll")]
         private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
 
         [DllImport("User32.dll")]
