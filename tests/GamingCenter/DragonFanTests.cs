@@ -1,9 +1,7 @@
 using System.Threading;
-using System.Windows.Forms;
 using GamingCenter.CtrlDragonFan;
 using GamingCenter.CtrlDragonFan.Fan;
 using Microsoft.Win32;
-using SilentFanController;
 using Xunit;
 
 namespace GamingSuite.Tests.GamingCenter
@@ -19,18 +17,7 @@ namespace GamingSuite.Tests.GamingCenter
             Assert.True(DragonFanConfig.SetInitialRegistry());
             Assert.True(DragonFanConfig.IsInitializedByCurrentUser());
 
-            FanControllerForm controller = null;
-            ManualResetEventSlim created = new ManualResetEventSlim();
-            Thread ui = new Thread(() =>
-            {
-                controller = new FanControllerForm(0, 50);
-                created.Set();
-                Application.Run(controller);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(created.Wait(10000));
-            try
+            using (var controller = new LEDBarController.LEDBarJobTests.FanController(50))
             {
                 FanControl.CurPointATemp = 60;
                 FanControl.CurPointAFanSpeed = 50;
@@ -42,11 +29,6 @@ namespace GamingSuite.Tests.GamingCenter
                     Thread.Sleep(50);
                 }
                 Assert.Equal((int)FanEnum.FanMode.MODE_CUSTOM, controller.Mode);
-            }
-            finally
-            {
-                controller.Invoke(new MethodInvoker(controller.Close));
-                ui.Join(10000);
             }
 
             FanControl.Mode = FanEnum.FanMode.MODE_SILENT;

@@ -281,6 +281,11 @@ namespace GamingSuite.Tests.LEDBarController
                 form.Invoke(new MethodInvoker(() => { }));
             }
 
+            public int Mode
+            {
+                get { return form.Mode; }
+            }
+
             public bool Reading
             {
                 get { return form.Reading; }
