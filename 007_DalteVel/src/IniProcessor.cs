@@ -20,11 +20,6 @@ namespace DalteVel
             SettingPath = _Root + "PELRAVEL\\GamingAPP\\";
         }
 
-        public IniProcessor(string settingPath)
-        {
-            SettingPath = settingPath;
-        }
-
         public string getKeyValue(string section, string key, string defaultValue, string file)
         {
             return getKeyValue2(section, key, defaultValue, Path.Combine(SettingPath, file));

@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
@@ -13,6 +14,13 @@ namespace DalteVel
         {
             DataCenter.Focus_Item = _Item;
             DataCenter.Focus_Index = _Index.ToString();
+        }
+
+        //離開: a field that lost the keyboard takes no keys, so the hotkeys are performed again
+        public static void Lost_Focus(object sender, RoutedEventArgs e)
+        {
+            DataCenter.Focus_Item = string.Empty;
+            DataCenter.Focus_Index = string.Empty;
         }
 
         public static void Key_Down(MainWindow _MainWindow, KeyEventArgs e)

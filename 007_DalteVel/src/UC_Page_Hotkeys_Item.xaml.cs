@@ -16,6 +16,8 @@ namespace DalteVel
         public UC_Page_Hotkeys_Item(UC_Page_Hotkeys _UC_Page_Hotkeys, int _Index)
         {
             InitializeComponent();
+            TextBox_Hotkeys_Key.LostKeyboardFocus += KeyInput.Lost_Focus;
+            TextBox_Hotkeys_Value.LostKeyboardFocus += KeyInput.Lost_Focus;
             this._UC_Page_Hotkeys = _UC_Page_Hotkeys;
             this._Index = _Index;
             Label_Index.Content = (_Index + 1).ToString();

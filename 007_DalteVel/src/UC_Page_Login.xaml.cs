@@ -15,6 +15,7 @@ namespace DalteVel
         public UC_Page_Login(MainWindow _MainWindow)
         {
             InitializeComponent();
+            TextBox_Hotkey_Text.LostKeyboardFocus += KeyInput.Lost_Focus;
             this._MainWindow = _MainWindow;
             for (int i = 0; i < 10; i++)
                 ComboBox_TabCount.Items.Add(i.ToString());

@@ -15,6 +15,7 @@ namespace DalteVel
         public UC_Page_Smart_Item(UC_Page_Smart _UC_Page_Smart, int _Index)
         {
             InitializeComponent();
+            Textbox_Smart_Keys.LostKeyboardFocus += KeyInput.Lost_Focus;
             this._UC_Page_Smart = _UC_Page_Smart;
             this._Index = _Index;
             Label_Smart_Name.Content = DataCenter.Page_Smart_Item_Name[_Index];

@@ -15,6 +15,7 @@ namespace DalteVel
         public UC_Page_Windows_Item(UC_Page_Windows _UC_Page_Windows, int _Index)
         {
             InitializeComponent();
+            Textbox_Windows_Keys.LostKeyboardFocus += KeyInput.Lost_Focus;
             this._UC_Page_Windows = _UC_Page_Windows;
             this._Index = _Index;
             Label_Windows_Name.Content = (string)FindResource(DataCenter.Page_Windows_Item_Name[_Index]);

@@ -14,6 +14,7 @@ namespace DalteVel
         public UC_Page_Windows_Open_Item(UC_Page_Windows _UC_Page_Windows)
         {
             InitializeComponent();
+            TextBox_Open_Key.LostKeyboardFocus += KeyInput.Lost_Focus;
             this._UC_Page_Windows = _UC_Page_Windows;
         }
 

@@ -20,7 +20,7 @@ namespace GamingSuite.Tests.GamingHotkey
         [Fact]
         public void Ini_values_are_written_and_read_under_the_settings_folder()
         {
-            var ini = new IniProcessor(folder + Path.DirectorySeparatorChar);
+            var ini = new IniProcessor { SettingPath = folder + Path.DirectorySeparatorChar };
             ini.setKeyValue("FUN", "Lock", "0", "Hotkeys.cfg");
             ini.setKeyValue("INIT", "Support", "1", "Hotkeys.cfg");
             ini.setKeyValue("FUN", "Other", "x", "Hotkeys.cfg");
@@ -35,7 +35,7 @@ namespace GamingSuite.Tests.GamingHotkey
         [Fact]
         public void Missing_ini_files_sections_and_keys_give_the_default()
         {
-            var ini = new IniProcessor(folder + Path.DirectorySeparatorChar);
+            var ini = new IniProcessor { SettingPath = folder + Path.DirectorySeparatorChar };
             Assert.Equal("0", ini.getKeyValue("DPI", "Key", "0", "Setting.cfg"));
             ini.setKeyValue("DPI", "Key", "F1", "Setting.cfg");
             Assert.Equal("0", ini.getKeyValue("Macro", "Key", "0", "Setting.cfg"));
