@@ -48,6 +48,18 @@ namespace BeldaRia.Properties {
             }
         }
         
+        public static string register_now_text {
+            get {
+                return ResourceManager.GetString("register_now_text", resourceCulture);
+            }
+        }
+        
+        public static string register_have_registered_text {
+            get {
+                return ResourceManager.GetString("register_have_registered_text", resourceCulture);
+            }
+        }
+        
         public static string no_internet_text {
             get {
                 return ResourceManager.GetString("no_internet_text", resourceCulture);
