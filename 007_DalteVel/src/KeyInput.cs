@@ -17,8 +17,11 @@ namespace DalteVel
         }
 
         //離開: a field that lost the keyboard takes no keys, so the hotkeys are performed again
+        //(not to the size-limit message box, after which SetSpecialKey still reads the index)
         public static void Lost_Focus(object sender, RoutedEventArgs e)
         {
+            if (!DataCenter.NoMessageWait)
+                return;
             DataCenter.Focus_Item = string.Empty;
             DataCenter.Focus_Index = string.Empty;
         }
