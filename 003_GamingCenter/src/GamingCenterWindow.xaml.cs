@@ -120,6 +120,14 @@ namespace GamingCenter
 			FnSettingManager.RequestDevStatus();
 		}
 
+		//Content Rendered
+		private void MainWindow_ContentRendered(object sender, EventArgs e)
+		{
+			// The menu gets its list only now: the default button starts checked, and the page
+			// switch that fires must find the default page loaded (it reads its profile in Loaded).
+			itemsControl.DataContext = ControlInfoPanel.DataContext;
+		}
+
 		//Source Initialized
 		private void MainWindow_SourceInitialized(object sender, EventArgs e)
 		{
