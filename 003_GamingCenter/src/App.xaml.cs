@@ -21,6 +21,12 @@ namespace GamingCenter
         protected override void OnStartup(StartupEventArgs e)
         {
             mutex = new Mutex(true, "GamingCenter", out isNotRunning);
+            // Another instance holds the mutex: this start ends before any window is created.
+            if (isNotRunning == false)
+            {
+                Shutdown();
+                return;
+            }
 
             // The model name, language and setting dictionaries are read before the window builds
             // its pages.
