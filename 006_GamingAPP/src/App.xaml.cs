@@ -151,7 +151,7 @@ namespace Gaming_APP
             base.OnStartup(e);
             string sArgument = e.Args.Length > 0 ? e.Args[0] : "";
 
-            LogMessage = new Class_LogMessage();
+            LogMessage = new Class_LogMessage(this);
             Registry = new Class_Registry();
             LogMessage.WriteErrLog("=== Gaming APP start " + sArgument + " ===");
 

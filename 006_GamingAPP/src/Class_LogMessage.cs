@@ -63,6 +63,8 @@ namespace Gaming_APP
 		[DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
 		private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
+		private App App_Content = null;
+
 		private string ProjectName = "";
 
 		private string CurrentWorkPath = "";
@@ -73,8 +75,9 @@ namespace Gaming_APP
 
 		public bool bClose;
 
-		public Class_LogMessage()
+		public Class_LogMessage(App App_Content)
 		{
+			this.App_Content = App_Content;
 			this.ProjectName = App.ProjectName;
 			this.CurrentWorkPath = App.CurrentWorkPath;
 			this.sHandle = "";
@@ -166,10 +169,24 @@ namespace Gaming_APP
 
 		public void PrintValueLog(string Content)
 		{
+			if (this.App_Content != null && this.App_Content._Window_Debug != null)
+			{
+				this.App_Content.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
+				{
+					this.App_Content._Window_Debug.richTextBox_Console.AppendText(Content + '\r');
+				}));
+			}
 		}
 
 		public void PrintMonitor(string Content)
 		{
+			if (this.App_Content != null && this.App_Content._Window_Debug != null)
+			{
+				this.App_Content.Dispatcher.BeginInvoke(new Action(() =>
+				{
+					this.App_Content._Window_Debug.richTextBox_Monitor.AppendText(Content + '\r');
+				}));
+			}
 		}
 
 		public void ShowMessageBox(string Content)
