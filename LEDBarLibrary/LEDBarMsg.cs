@@ -1,6 +1,6 @@
 // Part of LEDBarLibrary, the LED bar library that 003 (GamingCenter, the sender) and 005
-// (LEDBarController, the receiver) share; the library is not in the repo. The values are the message
-// contract between the two programs: each name 003 uses shares its number with the 005 name it means.
+// (LEDBarController, the receiver) share. The values are the message contract between the two
+// programs: each name 003 uses shares its number with the 005 name it means.
 namespace LEDBarLibrary
 {
     public class LEDBarMsg
