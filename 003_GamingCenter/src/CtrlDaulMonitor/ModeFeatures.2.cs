@@ -323,6 +323,8 @@ namespace GamingCenter.CtrlDaulMonitor
                         }
                         catch (FormatException)
                         { }
+                        catch (IndexOutOfRangeException)
+                        { }
                     }
                 }
 
