@@ -159,5 +159,14 @@ namespace GamingSuite.Tests.GamingCenter
             Assert.Same(features.WorkingProfile, features.CurrentGProfile);
             Assert.Contains("WorkingMode", File.ReadAllText(GamingProfile));
         }
+
+        [Fact]
+        public void A_saved_setting_that_does_not_parse_is_replaced_and_the_profiles_load()
+        {
+            File.WriteAllText(GamingProfile, "<GamingProfile><SettingInfo><Setting Name=\"IsModeOn\" Value=\"maybe\"/></SettingInfo></GamingProfile>");
+            ModeFeatures features = new ModeFeatures();
+
+            Assert.Equal(new[] { "Sample Racer" }, features.LoadGamingProfile().Select(p => p.SettingInfo.ModeName).ToArray());
+        }
     }
 }

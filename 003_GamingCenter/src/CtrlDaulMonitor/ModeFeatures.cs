@@ -448,8 +448,8 @@ namespace GamingCenter.CtrlDaulMonitor
                     if (data.Split(',').Length >= 2)
                     {
                         string[] strArr = data.Split(',');
-                        // Fields are assigned one by one. On a FormatException, fields read before
-                        // the bad one keep their parsed values and the rest keep the defaults.
+                        // Fields are assigned one by one. On a FormatException or a missing field,
+                        // fields read before it keep their parsed values and the rest keep the defaults.
                         try
                         {
                             info.Scene = strArr[0];
@@ -462,6 +462,7 @@ namespace GamingCenter.CtrlDaulMonitor
                             info.OCMode = strArr[7];
                         }
                         catch (FormatException) { }
+                        catch (IndexOutOfRangeException) { }
                     }
                 }
                 
@@ -700,8 +701,11 @@ namespace GamingCenter.CtrlDaulMonitor
             }
             catch
             {
-                // On a read failure, such as an IsModeOn value that Boolean.Parse rejects, a new
-                // SettingInfo built from the current in-memory values is appended and read again.
+                // On a read failure, such as an IsModeOn value that Boolean.Parse rejects, the old
+                // SettingInfo is replaced by one built from the current in-memory values and read again.
+                XmlNode badSetting = Root.SelectSingleNode("SettingInfo");
+                if (badSetting != null)
+                    Root.RemoveChild(badSetting);
                 CreateSettingInfo(xml, (XmlElement)Root);
                 ReadSettingInfo(xml, Root);
             }
