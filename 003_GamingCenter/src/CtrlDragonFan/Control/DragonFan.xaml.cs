@@ -423,6 +423,14 @@ namespace GamingCenter.CtrlDragonFan.Control
                     // whether it does.
                     fanModel.IsShowSysFan = fanModel.isShowGamingSysLine;
                     break;
+                case FanEnum.FanMode.MODE_EXTREME:
+                    GridExtremePanel.Visibility = Visibility.Visible;
+                    fanModel.IsShowSysFan = false;
+                    break;
+                case FanEnum.FanMode.MODE_STANDARD:
+                    GridStandardPanel.Visibility = Visibility.Visible;
+                    fanModel.IsShowSysFan = false;
+                    break;
                 case FanEnum.FanMode.MODE_SILENT:
                     RbtnSilent.IsChecked = true;
                     GridSilentPanel.Visibility = Visibility.Visible;
