@@ -49,6 +49,7 @@ namespace GamingCenter.CtrlDragonFan.Fan
         /// </summary>
         private static void WriteFanCurve(XmlNode Root)
         {
+            ModeList.Clear();
             foreach (XmlNode chNode in Root.ChildNodes)
             {
                 XmlNode cpuTmp = chNode.SelectSingleNode("cpuTmp");
@@ -57,15 +58,18 @@ namespace GamingCenter.CtrlDragonFan.Fan
                 XmlNode sysFan = chNode.SelectSingleNode("sysFan");
                 ModeList.Add(chNode.Name);
 
-                // This loop runs once per cpuTmp entry, rebuilding the same curves and adding the
-                // mode name again each time, so ModeList can hold duplicates.
+                // This loop runs once per cpuTmp entry, rebuilding the same curves each time; the
+                // mode name is added only if not already listed.
                 for (int i = 0; i < cpuTmp.ChildNodes.Count; i++)
                 {
                     cpuTmp = chNode.SelectSingleNode("cpuTmp");
                     sysTmp = chNode.SelectSingleNode("sysTmp");
                     cpuFan = chNode.SelectSingleNode("cpuFan");
                     sysFan = chNode.SelectSingleNode("sysFan");
-                    ModeList.Add(chNode.Name);
+                    if (!ModeList.Contains(chNode.Name))
+                    {
+                        ModeList.Add(chNode.Name);
+                    }
 
                     switch (chNode.Name)
                     {
