@@ -148,6 +148,7 @@ namespace GamingCenter.CtrlDragonFan.ViewModel
                 AxislineThickness = 2
 
             };
+            pModel.Axes.Clear();
             pModel.Axes.Add(ax);
             pModel.Axes.Add(ay);
             // Each chart draws only unlabeled lines, so the legend is hidden.
