@@ -168,5 +168,23 @@ namespace GamingSuite.Tests.GamingCenter
 
             Assert.Equal(new[] { "Sample Racer" }, features.LoadGamingProfile().Select(p => p.SettingInfo.ModeName).ToArray());
         }
+
+        [Fact]
+        public void A_custom_game_that_is_also_an_installed_supported_game_keeps_its_custom_name()
+        {
+            string gamePath = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(CustomGameList, "<GameList><Game Name=\"My Racer\" ExecuteFileName=\"racer\" FilePath=\"" + gamePath + "\"/></GameList>");
+                new ModeFeatures();
+
+                Assert.Equal("My Racer", Support.GameDictionary["racer"]);
+                Assert.Equal("My Racer", Support.CustomGameDictionary["racer"]);
+            }
+            finally
+            {
+                File.Delete(gamePath);
+            }
+        }
     }
 }

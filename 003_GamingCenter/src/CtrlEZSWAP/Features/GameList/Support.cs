@@ -164,8 +164,7 @@ namespace GamingCenter.CtrlEZSWAP.Features.GameList
                     if (result.Count() != 0)
                     {
                         // Dictionary.Add throws on an ExecuteFileName that is already present. A
-                        // duplicate within either file, or across both files, therefore stops the
-                        // load.
+                        // duplicate within either file therefore stops the load.
                         GameDictionary.Add(node.GetAttribute("ExecuteFileName"), node.GetAttribute("Name"));
                         haveSupportGameExist = true;
                     }
@@ -187,7 +186,7 @@ namespace GamingCenter.CtrlEZSWAP.Features.GameList
 
                     if (File.Exists(filePath))
                     {
-                        GameDictionary.Add(node.GetAttribute("ExecuteFileName"), node.GetAttribute("Name"));
+                        GameDictionary[node.GetAttribute("ExecuteFileName")] = node.GetAttribute("Name");
                         CustomGameDictionary.Add(node.GetAttribute("ExecuteFileName"), node.GetAttribute("Name"));
                         CustomGamePathDictionary.Add(node.GetAttribute("ExecuteFileName"), filePath);
                     }
