@@ -213,6 +213,16 @@ namespace GamingCenter.CtrlEZSWAP.Resource.Helper
             return false;
         }
 
+        private static string GetPnpField(string pnp, string tag, int offset, int length)
+        {
+            int index = pnp.IndexOf(tag);
+            if (index == -1 || index + tag.Length + offset + length > pnp.Length)
+            {
+                return "";
+            }
+            return pnp.Substring(index + tag.Length + offset, length);
+        }
+
         //Get GPU info from WMI ,ex : VEN_1002&DEV_683D&SUBSYS_20FE1043&
         public static List<WMI_VGA> GetWMI()
         {
@@ -233,10 +243,11 @@ namespace GamingCenter.CtrlEZSWAP.Resource.Helper
                     // Each ID is a fixed-width slice after its tag. Example:
                     // "VEN_1002&DEV_683D&SUBSYS_20FE1043&" gives VID 1002, DID 683D, SSID 20FE
                     // (first four of SUBSYS) and SVID 1043 (last four).
-                    string VID = WMI_VGA.PNPDeviceID.Substring(WMI_VGA.PNPDeviceID.IndexOf("VEN_") + "VEN_".Length, 4);
-                    string DID = WMI_VGA.PNPDeviceID.Substring(WMI_VGA.PNPDeviceID.IndexOf("DEV_") + "DEV_".Length, 4);
-                    string SSID = WMI_VGA.PNPDeviceID.Substring(WMI_VGA.PNPDeviceID.IndexOf("SUBSYS_") + "SUBSYS_".Length, 8).Substring(0, 4);
-                    string SVID = WMI_VGA.PNPDeviceID.Substring(WMI_VGA.PNPDeviceID.IndexOf("SUBSYS_") + "SUBSYS_".Length, 8).Substring(4, 4);
+                    // A missing or truncated tag leaves that ID empty.
+                    string VID = GetPnpField(WMI_VGA.PNPDeviceID, "VEN_", 0, 4);
+                    string DID = GetPnpField(WMI_VGA.PNPDeviceID, "DEV_", 0, 4);
+                    string SSID = GetPnpField(WMI_VGA.PNPDeviceID, "SUBSYS_", 0, 4);
+                    string SVID = GetPnpField(WMI_VGA.PNPDeviceID, "SUBSYS_", 4, 4);
 
                     WMI_VGA.VID = VID;
                     WMI_VGA.DID = DID;
