@@ -17,9 +17,10 @@ namespace LEDBar
 			Color to = ToDrawingColour(target);
 
 			// Squared HSB distance with no root. Hue is in degrees (0–360) while saturation and
-			// brightness are 0–1, so hue dominates: red to blue gives 240² = 57600, red to
-			// (128,0,0) about 0.062.
-			return Math.Pow(from.GetHue() - to.GetHue(), 2)
+			// brightness are 0–1, so hue dominates: red to blue gives 120² = 14400, red to
+			// (128,0,0) about 0.062. Hue difference wraps around the colour circle.
+			double hueDelta = Math.Abs(from.GetHue() - to.GetHue());
+			return Math.Pow(Math.Min(hueDelta, 360 - hueDelta), 2)
 				+ Math.Pow(from.GetSaturation() - to.GetSaturation(), 2)
 				+ Math.Pow(from.GetBrightness() - to.GetBrightness(), 2);
 		}
