@@ -28,8 +28,8 @@ namespace GamingCenter
             ProcessStartInfo psi = new ProcessStartInfo();
             psi.UseShellExecute = true;
             psi.CreateNoWindow = true;
-            psi.WorkingDirectory = Environment.CurrentDirectory;
-            // Only the file name is passed, so it resolves against the current directory set
+            psi.WorkingDirectory = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            // Only the file name is passed, so it resolves against the working directory set
             // above.
             psi.FileName = Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName);
             psi.Verb = "runas";
@@ -109,7 +109,8 @@ namespace GamingCenter
                     p.StartInfo.FileName = @"cmd.exe";
                     p.StartInfo.CreateNoWindow = true;
                     p.StartInfo.UseShellExecute = false;
-                    p.StartInfo.RedirectStandardOutput = true;
+                    // Output is not redirected: nothing reads it, and a full pipe would stall cmd.
+                    p.StartInfo.RedirectStandardOutput = false;
                     p.StartInfo.RedirectStandardInput = true;
                     p.Start();
                     // Order matters: go to the root, switch drive, change into the directory, run
@@ -124,7 +125,6 @@ namespace GamingCenter
                     // cmd waits for it.
                     p.WaitForExit();
                     p.StandardInput.Close();
-                    p.StandardOutput.Close();
                     Wow64RevertWow64FsRedirection(ptr);
                 }
             }
@@ -152,13 +152,13 @@ namespace GamingCenter
 
         /// <summary>
         /// Returns the process handle, or IntPtr.Zero if the start fails. The Process object is
-        /// disposed on return, so the handle is read before that.
+        /// not disposed, so the handle stays open for the caller.
         /// </summary>
         public static IntPtr LaunchWithArgForOC(string filepath, string argStr)
         {
             try
             {
-                using (Process p = new Process())
+                Process p = new Process();
                 {
                     p.StartInfo.FileName = filepath;
                     p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
