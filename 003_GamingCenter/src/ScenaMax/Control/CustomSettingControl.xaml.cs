@@ -59,20 +59,21 @@ namespace GamingCenter.ScenaMax.Control
         private void buttonRGB_Click(object sender, RoutedEventArgs e)
         {
             // Runs even when sender is null or not a radio button, so the background always
-            // follows the checked button.
-            if(buttonRGBAll.IsChecked == true)
+            // follows the chosen button, or the checked one when no button is passed.
+            RadioButton selected = sender as RadioButton;
+            if(selected == buttonRGBAll || (selected == null && buttonRGBAll.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_1)));
             }
-            else if(buttonRGBRed.IsChecked == true)
+            else if(selected == buttonRGBRed || (selected == null && buttonRGBRed.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_2)));
             }
-            else if (buttonRGBGreen.IsChecked == true)
+            else if (selected == buttonRGBGreen || (selected == null && buttonRGBGreen.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_3)));
             }
-            else if (buttonRGBBlue.IsChecked == true)
+            else if (selected == buttonRGBBlue || (selected == null && buttonRGBBlue.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_4)));
             }
