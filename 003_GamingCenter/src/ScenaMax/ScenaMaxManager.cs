@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.IsolatedStorage;
+using System.Globalization;
 using System.Windows.Media.Animation;
 using WMIHookFnLib;
 using ScenaMax;
@@ -216,7 +217,9 @@ namespace GamingCenter.ScenaMax
 
             // The custom ramp becomes the one rebuilt from saved sliders, replacing the identity
             // ramp from CreateDefaultRamp.
-            rampCustom = _rampUser;
+            Array.Copy(_rampUser.Red, rampCustom.Red, _rampUser.Red.Length);
+            Array.Copy(_rampUser.Green, rampCustom.Green, _rampUser.Green.Length);
+            Array.Copy(_rampUser.Blue, rampCustom.Blue, _rampUser.Blue.Length);
 
             return true;
         }
@@ -288,10 +291,10 @@ namespace GamingCenter.ScenaMax
                         {
                             // A bad number throws here and the outer catch abandons the rest,
                             // leaving earlier sets already overwritten.
-                            savedCustomSliderValue[i][0] = Double.Parse(sliderSettings[i * 4]);
-                            savedCustomSliderValue[i][1] = Double.Parse(sliderSettings[i * 4 + 1]);
-                            savedCustomSliderValue[i][2] = Double.Parse(sliderSettings[i * 4 + 2]);
-                            savedCustomSliderValue[i][3] = Double.Parse(sliderSettings[i * 4 + 3]);
+                            savedCustomSliderValue[i][0] = Double.Parse(sliderSettings[i * 4], CultureInfo.InvariantCulture);
+                            savedCustomSliderValue[i][1] = Double.Parse(sliderSettings[i * 4 + 1], CultureInfo.InvariantCulture);
+                            savedCustomSliderValue[i][2] = Double.Parse(sliderSettings[i * 4 + 2], CultureInfo.InvariantCulture);
+                            savedCustomSliderValue[i][3] = Double.Parse(sliderSettings[i * 4 + 3], CultureInfo.InvariantCulture);
                         }
                     }
 
@@ -321,10 +324,10 @@ namespace GamingCenter.ScenaMax
 
                 for (int i = 0; i < 4; i++)
                 {
-                    tmpStr += savedCustomSliderValue[i][0].ToString() + ',';
-                    tmpStr += savedCustomSliderValue[i][1].ToString() + ',';
-                    tmpStr += savedCustomSliderValue[i][2].ToString() + ',';
-                    tmpStr += savedCustomSliderValue[i][3].ToString() + ',';
+                    tmpStr += savedCustomSliderValue[i][0].ToString(CultureInfo.InvariantCulture) + ',';
+                    tmpStr += savedCustomSliderValue[i][1].ToString(CultureInfo.InvariantCulture) + ',';
+                    tmpStr += savedCustomSliderValue[i][2].ToString(CultureInfo.InvariantCulture) + ',';
+                    tmpStr += savedCustomSliderValue[i][3].ToString(CultureInfo.InvariantCulture) + ',';
                 }
                 tmpStr += '\n';
 
@@ -572,9 +575,11 @@ namespace GamingCenter.ScenaMax
 
         public void SaveCustomSetting()
         {
-            // Struct assignment copies the ramp arrays' references, not their contents, as RAMP
-            // holds arrays.
-            rampCustom = _rampUser;
+            // The ramp contents are copied, as RAMP holds arrays that a struct assignment would
+            // share.
+            Array.Copy(_rampUser.Red, rampCustom.Red, _rampUser.Red.Length);
+            Array.Copy(_rampUser.Green, rampCustom.Green, _rampUser.Green.Length);
+            Array.Copy(_rampUser.Blue, rampCustom.Blue, _rampUser.Blue.Length);
 
             // Fresh arrays so later slider edits do not alter the saved values.
             savedCustomSliderValue = new List<double[]>();
