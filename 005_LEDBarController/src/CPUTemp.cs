@@ -105,7 +105,14 @@ namespace LEDBarController
 
             // The temperature is used directly as a pixel column, so 65 °C reads column 65. Maps
             // narrower than the value clamp to their last column.
-            ColormapOffset = this.ReadTemp();
+            try
+            {
+                ColormapOffset = this.ReadTemp();
+            }
+            catch (FormatException)
+            {
+                return;
+            }
             var color = System.Windows.Media.Color.FromRgb(0, 0, 0);
 
             if (colorMap.GetColor(ColormapOffset, out color))

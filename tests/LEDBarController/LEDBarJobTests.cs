@@ -125,6 +125,12 @@ namespace GamingSuite.Tests.LEDBarController
                     WaitFor(from, ColorAt("gree", 65));
                     Assert.True(controller.Reading);
 
+                    // A reading gone missing by the next tick, 5 s on, is skipped.
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\DragonFan", true))
+                    {
+                        key.DeleteValue("CPUTemperature");
+                    }
+                    Thread.Sleep(5500);
                     Send(LEDBarMsg.Mode.STATIC);
                     for (int i = 0; i < 100 && controller.Reading; i++)
                     {
