@@ -132,7 +132,7 @@ namespace Gaming_APP
                 }
 
                 Canvas C = (Canvas)window.Content;
-                MessageBox.Show(C.Name);
+                System.Diagnostics.Debug.WriteLine(C.Name);
                 if (C.Name.Equals("Canvas_Main"))
                     Adjust_UI_Control(C, Multi_Mode);
             }
