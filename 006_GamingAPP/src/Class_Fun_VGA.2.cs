@@ -53,14 +53,23 @@ namespace Gaming_APP
                 foreach (ManagementObject mngobj in wmi.Get())
                 {
                     WMI_VGA wmiTemp=new WMI_VGA();
-                    // A null Name or PNPDeviceID throws NullReferenceException here, which the
-                    // ManagementException handler below does not catch.
+                    // An adapter with a null Name or PNPDeviceID is skipped.
+                    if (mngobj["Name"] == null || mngobj["PNPDeviceID"] == null)
+                    {
+                        continue;
+                    }
                     wmiTemp.Name = mngobj["Name"].ToString();
                     wmiTemp.PNPDeviceID = mngobj["PNPDeviceID"].ToString();
 
-                    // The PNP ID is expected to carry VEN_, DEV_ and SUBSYS_ tokens; if one is
-                    // missing IndexOf returns -1, so the slice starts near the front of the string
-                    // and yields the wrong characters instead of failing.
+                    // The PNP ID is expected to carry VEN_, DEV_ and SUBSYS_ tokens; an adapter
+                    // whose ID lacks one of them or is too short to slice is skipped.
+                    string Pnp = wmiTemp.PNPDeviceID;
+                    if (Pnp.IndexOf("VEN_") < 0 || Pnp.IndexOf("VEN_") + 8 > Pnp.Length
+                        || Pnp.IndexOf("DEV_") < 0 || Pnp.IndexOf("DEV_") + 8 > Pnp.Length
+                        || Pnp.IndexOf("SUBSYS_") < 0 || Pnp.IndexOf("SUBSYS_") + 15 > Pnp.Length)
+                    {
+                        continue;
+                    }
                     Temp_VID = wmiTemp.PNPDeviceID.Substring(wmiTemp.PNPDeviceID.IndexOf("VEN_") + 4, 4);
                     Temp_DID = wmiTemp.PNPDeviceID.Substring(wmiTemp.PNPDeviceID.IndexOf("DEV_") + 4, 4);
                     // SUBSYS_ is followed by eight hex digits; the first four are stored as SSID
@@ -363,12 +372,12 @@ namespace Gaming_APP
                 int Index_Num = 0;
 
                 Main_Display = System.Windows.Forms.Screen.PrimaryScreen.DeviceName;
-                // The screen device name may carry a trailing null; the cut also drops the
+                // The screen device name may carry a trailing null; the cut keeps every
                 // character before it.
                 Index_Num = Main_Display.IndexOf('\0');
                 if (Index_Num > 0)
                 {
-                    Main_Display = Main_Display.Substring(0, Index_Num - 1);
+                    Main_Display = Main_Display.Substring(0, Index_Num);
                 }
 
                 if (ADL_FN != null && Init_VGA_AMD_Status)
