@@ -32,14 +32,14 @@ namespace Gaming_APP
 
 			/// <summary>
 			/// Always reads one fixed 255-byte block, which in UTF-16 is 127 characters plus an odd
-			/// byte; bytes past what Read filled stay zero and decode as NUL characters.
+			/// byte; only the bytes that Read filled are decoded.
 			/// </summary>
 			public string ReadString()
 			{
 				int num = 255;
 				byte[] array = new byte[num];
-				this.ioStream.Read(array, 0, num);
-				return this.streamEncoding.GetString(array);
+				int read = this.ioStream.Read(array, 0, num);
+				return this.streamEncoding.GetString(array, 0, read);
 			}
 
 			public int WriteString(string outString)
