@@ -22,6 +22,7 @@ namespace Gaming_APP
         public List<FanSetting[]> List_FanSetting = new List<FanSetting[]>();
         public List<ClockSetting> List_ClockSetting = new List<ClockSetting>();
         private List<string> List_SupportRegPath = new List<string>();
+        private List<int> List_Support_SettingIndex = new List<int>();
         private Int64 GpuCounts = 0;
         public int MainAdapterIndex = 0;
         private bool SetKeep = false;
@@ -104,6 +105,7 @@ namespace Gaming_APP
                                 // The break below stops at the first GPU matching this setting, so
                                 // each setting adds at most one card.
                                 List_Support_Index.Add(j);
+                                List_Support_SettingIndex.Add((int)i);
 
                                 #region ***** Create Fan Speed Array *****
 
@@ -278,9 +280,15 @@ namespace Gaming_APP
                                     Class_NDA.NDA_SetFanSpeedPercent(List_Support_Index[i], 100);//GPU SetFanSpeed is 100%
                                 else
                                 {
-                                    // The lookup below uses GPU_Temperature - 1, so a reading of 0
-                                    // or above 100 falls outside the 100-slot array and throws.
+                                    // The lookup below uses GPU_Temperature - 1, so a reading
+                                    // above 100 falls outside the 100-slot array and throws. A
+                                    // reading below 1 gets the default fan behaviour.
                                     GPU_Temperature = Array_GraphicsInfo[i].GPU_Temperature_Current;
+                                    if (GPU_Temperature < 1)
+                                    {
+                                        Set_FanSpeedToDefault();
+                                        continue;
+                                    }
                                     FanSetting[] Temp_FanSetting = List_FanSetting[i];
 
                                     // A card follows its curve only in OC mode with type "X", or
@@ -288,7 +296,7 @@ namespace Gaming_APP
                                     // combination gets the default fan behaviour.
                                     if (Fun_VGA.App_Content.VGA_Mode.Equals("OC")
                                         &&
-                                        Fun_VGA.List_VGA_AdapterSettings[i].AdapterType.Equals("X"))
+                                        Fun_VGA.List_VGA_AdapterSettings[List_Support_SettingIndex[i]].AdapterType.Equals("X"))
                                     {
                                         // A curve value of 0 hands fan control back to the default
                                         // instead of setting 0%.
@@ -301,7 +309,7 @@ namespace Gaming_APP
                                               ||
                                               Fun_VGA.App_Content.VGA_Mode.Equals("Silent"))
                                               &&
-                                              Fun_VGA.List_VGA_AdapterSettings[i].AdapterType.Equals("M"))
+                                              Fun_VGA.List_VGA_AdapterSettings[List_Support_SettingIndex[i]].AdapterType.Equals("M"))
                                     {
                                         if (Temp_FanSetting[GPU_Temperature - 1].RPM_Percent == 0)
                                             Set_FanSpeedToDefault();
@@ -478,10 +486,9 @@ namespace Gaming_APP
                                     {
                                         Reg_PNP = Fun_VGA.App_Content.Registry.GetExternalKeyValue(@"SYSTEM\CurrentControlSet\Control\Video\" + _Adapter + @"\0000", "MatchingDeviceId").ToUpper();
 
-                                        // Adapter settings are read by support position here, and
-                                        // the same path is added once for each setting that
-                                        // matches.
-                                        if (Fun_VGA.List_VGA_AdapterSettings[i].PNPString.IndexOf(Reg_PNP) == 0)
+                                        // Each supported card's own setting is read, and the same
+                                        // path is added once for each card that matches.
+                                        if (Fun_VGA.List_VGA_AdapterSettings[List_Support_SettingIndex[i]].PNPString.IndexOf(Reg_PNP) == 0)
                                             List_SupportRegPath.Add(@"SYSTEM\CurrentControlSet\Control\Video\" + _Adapter + @"\0000");
                                     }
                                 }
