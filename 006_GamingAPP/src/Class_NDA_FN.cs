@@ -105,11 +105,11 @@ namespace Gaming_APP
 
                                 Bios = Fun_VGA.List_VGA_AdapterSettings[list_index].BIOSNumber.Replace(".", "");
                             }
-                            // A card matches only with the vendor prefix, an equal PNP string, and
-                            // either no configured BIOS number or one that equals the card's part
-                            // number once its dots are removed.
+                            // A card matches only with the vendor prefix, an equal PNP string, no
+                            // earlier match for the same GPU, and either no configured BIOS number
+                            // or one that equals the card's part number once its dots are removed.
                             if (PNPString.IndexOf("PCI\\VEN_10DE") == 0 &&
-                                PNPString.Equals(Pnp) &&
+                                PNPString.Equals(Pnp) && !List_Support_Index.Contains(i) &&
                                 (String.IsNullOrEmpty(Fun_VGA.List_VGA_AdapterSettings[list_index].BIOSNumber) ||
                                 Bios.Equals(NewBiosString)))//20150805 Add New Vbios Version Support
                             {
@@ -426,7 +426,8 @@ namespace Gaming_APP
 
                                         Class_NDA.NDA_SetFanSpeedPercentForI2C(List_Support_Index[i], 0x5C, 0x64, 1);
 
-                                        Fun_VGA.Fan_Snow = false;
+                                        if (i == List_Support_Index.Count - 1)
+                                            Fun_VGA.Fan_Snow = false;
                                     }
 
                                     if (App.bVGA_FanMonitor)//20150714 Edit For VGA Fan Control Coolman Method
@@ -448,11 +449,20 @@ namespace Gaming_APP
                                                 FanSetting[] temp_FanSetting = List_FanSetting[i];
 
                                                 // The temperature is used as table index minus one,
-                                                // so a reading of 0 or above 100 falls outside the
-                                                // table.
-                                                Class_NDA.NDA_SetFanSpeedPercent(List_Support_Index[i], temp_FanSetting[iTemp - 1].RPM_Percent);
-                                                Class_NDA.NDA_SetFanSpeedPercentForI2C(List_Support_Index[i], 0x5C, 0x64, 0);
-                                                Class_NDA.NDA_SetFanSpeedPercentForI2C(List_Support_Index[i], 0x5C, 0x60, temp_FanSetting[iTemp - 1].RPM_Percent);
+                                                // so a reading above 100 falls outside the table. A
+                                                // reading below 1, as a failed query leaves, hands
+                                                // the fan back to the default.
+                                                if (iTemp < 1)
+                                                {
+                                                    Set_FanSpeedToDefault();
+                                                    Class_NDA.NDA_SetFanSpeedPercentForI2C(List_Support_Index[i], 0x5C, 0x64, 1);
+                                                }
+                                                else
+                                                {
+                                                    Class_NDA.NDA_SetFanSpeedPercent(List_Support_Index[i], temp_FanSetting[iTemp - 1].RPM_Percent);
+                                                    Class_NDA.NDA_SetFanSpeedPercentForI2C(List_Support_Index[i], 0x5C, 0x64, 0);
+                                                    Class_NDA.NDA_SetFanSpeedPercentForI2C(List_Support_Index[i], 0x5C, 0x60, temp_FanSetting[iTemp - 1].RPM_Percent);
+                                                }
                                             }
                                         }
                                         else
@@ -475,9 +485,9 @@ namespace Gaming_APP
                                                 if ((Fun_VGA.App_Content.VGA_Mode.Equals("OC") && Fun_VGA.List_VGA_AdapterSettings[i].AdapterType.Equals("X")) || 
                                                     ((Fun_VGA.App_Content.VGA_Mode.Equals("Gaming") || Fun_VGA.App_Content.VGA_Mode.Equals("Silent")) && Fun_VGA.List_VGA_AdapterSettings[i].AdapterType.Equals("M")))
                                                 {
-                                                    // A curve value of 0 hands the fan back to the
-                                                    // default rather than setting 0%.
-                                                    if (temp_FanSetting[iTemp - 1].RPM_Percent == 0)
+                                                    // A curve value of 0, or a reading below 1, hands
+                                                    // the fan back to the default rather than setting 0%.
+                                                    if (iTemp < 1 || temp_FanSetting[iTemp - 1].RPM_Percent == 0)
                                                     {
                                                         Set_FanSpeedToDefault();
                                                         Class_NDA.NDA_SetFanSpeedPercentForI2C(List_Support_Index[i], 0x5C, 0x64, 1);
