@@ -136,9 +136,9 @@ namespace Gaming_APP
                 if (Registry_Path == null)
                     return false;
 
-                // This removes a named value, not a subkey. An absent value throws and yields
-                // false.
-                Registry_Path.DeleteValue(KeyName);
+                // This removes a subkey. A missing subkey, or one with subkeys of its own, throws
+                // and yields false.
+                Registry_Path.DeleteSubKey(KeyName);
 
                 return true;
             }
