@@ -138,7 +138,16 @@ namespace Gaming_APP
         void ListenerCallback(IAsyncResult iAsyncResult)
         {
             HttpListener httpListener = (HttpListener)iAsyncResult.AsyncState;
-            HttpListenerContext httpListenerContext = httpListener.EndGetContext(iAsyncResult);
+            HttpListenerContext httpListenerContext;
+            try
+            {
+                httpListenerContext = httpListener.EndGetContext(iAsyncResult);
+            }
+            catch (Exception err)
+            {
+                LogMessage.WriteErrLog(err);
+                return;
+            }
             HttpListenerRequest httpListenerRequest = httpListenerContext.Request;
             HttpListenerResponse httpListenerResponse = httpListenerContext.Response;
 
@@ -146,7 +155,14 @@ namespace Gaming_APP
 
             if (identity.Name.Equals("<username>") && identity.Password.Equals("<password>"))
             {
-                ProcessRequestData(httpListenerRequest, httpListenerResponse);
+                try
+                {
+                    ProcessRequestData(httpListenerRequest, httpListenerResponse);
+                }
+                catch (Exception err)
+                {
+                    LogMessage.WriteErrLog(err);
+                }
             }
             else
             {
