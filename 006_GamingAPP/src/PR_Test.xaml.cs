@@ -51,9 +51,11 @@ namespace Gaming_APP
 
 
            
+            this.Closed += (s, e) => this.m_thread = null;
             if (m_thread == null || m_thread.IsAlive == false)
             {
                 m_thread = new Thread(RunTest);
+                m_thread.IsBackground = true;
                 m_thread.Start();
             }
         }
@@ -62,7 +64,7 @@ namespace Gaming_APP
         {
 
             Thread t = Thread.CurrentThread;
-            // The loop runs only while m_thread still refers to this thread. The close button sets
+            // The loop runs only while m_thread still refers to this thread. Closing the window sets
             // m_thread to null, so the loop ends after the current sleep.
             while (t == m_thread)
             {
