@@ -86,8 +86,15 @@ namespace Gaming_APP
                 if (((UserControl_Application)Canvas_Application_Childs.Children[i]).CheckBox_APP.IsChecked == true)
                 {
                     // Get Process By App_ID.
-                    target = Process.GetProcessById(((UserControl_Application)Canvas_Application_Childs.Children[i]).iAppID);
-                    target.Kill();
+                    try
+                    {
+                        target = Process.GetProcessById(((UserControl_Application)Canvas_Application_Childs.Children[i]).iAppID);
+                        target.Kill();
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.Message);
+                    }
                 }
             }
             ScanApplication(false);
