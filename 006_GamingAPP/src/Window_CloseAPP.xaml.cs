@@ -31,6 +31,7 @@ namespace Gaming_APP
         static string sConfigurationPath = Convert.ToString(Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service", "CfgDir", ""));
         static InIFileHelper ApplicationInI = null;
         public static Dictionary<string, int> dApplication = new Dictionary<string, int>();
+        private Dictionary<int, DateTime> dAppStartTime = new Dictionary<int, DateTime>();
 
         public Window_CloseAPP(App App_Content)
         {
@@ -96,8 +97,18 @@ namespace Gaming_APP
             {
                 if (((UserControl_Application)Canvas_Application_Childs.Children[i]).CheckBox_APP.IsChecked == true)                
                 {
-                    Process process = Process.GetProcessById(((UserControl_Application)Canvas_Application_Childs.Children[i]).iAppID);
-                    process.Kill();                    
+                    try
+                    {
+                        int iAppID = ((UserControl_Application)Canvas_Application_Childs.Children[i]).iAppID;
+                        Process process = Process.GetProcessById(iAppID);
+                        DateTime dtStart;
+                        if (dAppStartTime.TryGetValue(iAppID, out dtStart) && process.StartTime == dtStart)
+                            process.Kill();
+                    }
+                    catch
+                    {
+                        Console.WriteLine("Process " + ((UserControl_Application)Canvas_Application_Childs.Children[i]).iAppID + " could not be closed.");
+                    }
                 }
             }
             ScanApplication(false);
@@ -106,6 +117,7 @@ namespace Gaming_APP
         public void ScanApplication(bool bAllCheck = false)
         {
             Canvas_Application_Childs.Children.Clear();
+            dAppStartTime.Clear();
             TextBlock_CloseAPP.IsEnabled = true;
 
             CheckBox_All.IsChecked = bAllCheck;
@@ -138,6 +150,7 @@ namespace Gaming_APP
                                         user.Canvas_App_Icon.Background = new ImageBrush(GetIcon(GetMainModuleFilepath(prs.Id)));
 
                                         user.iAppID = prs.Id;
+                                        dAppStartTime[prs.Id] = prs.StartTime;
                                         if (bAllCheck)
                                             user.CheckBox_APP.IsChecked = true;
                                         user.CheckBox_APP.Click += new RoutedEventHandler(CheckBox_APP_Click);
