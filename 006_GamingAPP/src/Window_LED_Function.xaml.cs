@@ -197,28 +197,29 @@ namespace Gaming_APP
                     Application.Current.Dispatcher.BeginInvoke(new UpdateUI(() =>
                     {
                         CheckBox_EnableSwitch.IsChecked = CCLED.AllSwitch;
-                        if (CLEDParser.SelectIndex < StackPanel_Item.Children.Count)
+                        int SelectRow = FindRowPosition(CLEDParser.SelectIndex);
+                        if (SelectRow > -1)
                         {
-                            if (StackPanel_Item.Children[CLEDParser.SelectIndex] is RadioButton)
+                            if (StackPanel_Item.Children[SelectRow] is RadioButton)
                             {
                                 // Setting IsChecked on a button that is already checked raises no
                                 // Checked event. The event is raised by hand so
                                 // RadioButton_Checked reloads the freshly parsed data.
-                                if ((StackPanel_Item.Children[CLEDParser.SelectIndex] as RadioButton).IsChecked.Value)
-                                    (StackPanel_Item.Children[CLEDParser.SelectIndex] as RadioButton).RaiseEvent(new RoutedEventArgs(RadioButton.CheckedEvent));
+                                if ((StackPanel_Item.Children[SelectRow] as RadioButton).IsChecked.Value)
+                                    (StackPanel_Item.Children[SelectRow] as RadioButton).RaiseEvent(new RoutedEventArgs(RadioButton.CheckedEvent));
                                 else
-                                    (StackPanel_Item.Children[CLEDParser.SelectIndex] as RadioButton).IsChecked = true;
+                                    (StackPanel_Item.Children[SelectRow] as RadioButton).IsChecked = true;
                             }
-                            else if (StackPanel_Item.Children[CLEDParser.SelectIndex] is Canvas)
+                            else if (StackPanel_Item.Children[SelectRow] is Canvas)
                             {
                                 // Parts wrapped with a calibration button live in a Canvas whose
                                 // first child is the RadioButton (see ParseDataToUI).
-                                if ((StackPanel_Item.Children[CLEDParser.SelectIndex] as Canvas).Children[0] is RadioButton)
+                                if ((StackPanel_Item.Children[SelectRow] as Canvas).Children[0] is RadioButton)
                                 {
-                                    if (((StackPanel_Item.Children[CLEDParser.SelectIndex] as Canvas).Children[0] as RadioButton).IsChecked.Value)
-                                        ((StackPanel_Item.Children[CLEDParser.SelectIndex] as Canvas).Children[0] as RadioButton).RaiseEvent(new RoutedEventArgs(RadioButton.CheckedEvent));
+                                    if (((StackPanel_Item.Children[SelectRow] as Canvas).Children[0] as RadioButton).IsChecked.Value)
+                                        ((StackPanel_Item.Children[SelectRow] as Canvas).Children[0] as RadioButton).RaiseEvent(new RoutedEventArgs(RadioButton.CheckedEvent));
                                     else
-                                        ((StackPanel_Item.Children[CLEDParser.SelectIndex] as Canvas).Children[0] as RadioButton).IsChecked = true;
+                                        ((StackPanel_Item.Children[SelectRow] as Canvas).Children[0] as RadioButton).IsChecked = true;
                                 }
                             }
                         }
@@ -308,14 +309,15 @@ namespace Gaming_APP
                                     CurrentIndex = CLEDParser.SelectIndex = 0;
                                     if (WIsLoaded)
                                     {
-                                        StackPanel_Item.Children.RemoveAt(UIndex2);
-                                        // RemoveAt shifts later rows up by one. Rows from
-                                        // ThirdPartyStartIndex onward get their new position as
-                                        // Tag, so Tag again matches the shifted List_PartItem
-                                        // index.
-                                        for (int i = CLEDParser.ThirdPartyStartIndex; i < StackPanel_Item.Children.Count; i++)
-                                            if (StackPanel_Item.Children[i] is RadioButton)
-                                                (StackPanel_Item.Children[i] as RadioButton).Tag = i;
+                                        int RemoveRow = FindRowPosition(UIndex2);
+                                        if (RemoveRow > -1)
+                                            StackPanel_Item.Children.RemoveAt(RemoveRow);
+                                        // List_PartItem lost the entry at UIndex2, so every row
+                                        // Tag above it drops by one and again matches its
+                                        // List_PartItem index.
+                                        for (int i = 0; i < StackPanel_Item.Children.Count; i++)
+                                            if (StackPanel_Item.Children[i] is RadioButton && Convert.ToInt32((StackPanel_Item.Children[i] as RadioButton).Tag) > UIndex2)
+                                                (StackPanel_Item.Children[i] as RadioButton).Tag = Convert.ToInt32((StackPanel_Item.Children[i] as RadioButton).Tag) - 1;
                                         if ((StackPanel_Item.Children[0] as RadioButton).IsChecked.Value)
                                             (StackPanel_Item.Children[0] as RadioButton).RaiseEvent(new RoutedEventArgs(RadioButton.CheckedEvent));
                                         else
@@ -665,16 +667,37 @@ namespace Gaming_APP
             }
             // A stale or out-of-range SelectIndex falls back to 0. At least one row has to exist
             // for the lookup below.
-            if (CLEDParser.SelectIndex < 0 || CLEDParser.SelectIndex >= StackPanel_Item.Children.Count)
-                CLEDParser.SelectIndex = 0;
-            // Checking the row raises Checked, which loads that part into the panels.
-            if (StackPanel_Item.Children[CLEDParser.SelectIndex] is RadioButton)
-                (StackPanel_Item.Children[CLEDParser.SelectIndex] as RadioButton).IsChecked = true;
-            else if (StackPanel_Item.Children[CLEDParser.SelectIndex] is Canvas)
+            int SelectRow = FindRowPosition(CLEDParser.SelectIndex);
+            if (SelectRow < 0)
             {
-                if ((StackPanel_Item.Children[CLEDParser.SelectIndex] as Canvas).Children[0] is RadioButton)
-                    ((StackPanel_Item.Children[CLEDParser.SelectIndex] as Canvas).Children[0] as RadioButton).IsChecked = true;
+                CLEDParser.SelectIndex = 0;
+                SelectRow = 0;
             }
+            // Checking the row raises Checked, which loads that part into the panels.
+            if (StackPanel_Item.Children[SelectRow] is RadioButton)
+                (StackPanel_Item.Children[SelectRow] as RadioButton).IsChecked = true;
+            else if (StackPanel_Item.Children[SelectRow] is Canvas)
+            {
+                if ((StackPanel_Item.Children[SelectRow] as Canvas).Children[0] is RadioButton)
+                    ((StackPanel_Item.Children[SelectRow] as Canvas).Children[0] as RadioButton).IsChecked = true;
+            }
+        }
+
+        /// <summary>
+        /// Returns the StackPanel_Item position of the row whose Tag is the given List_PartItem
+        /// index, or -1 when that part has no row.
+        /// </summary>
+        private int FindRowPosition(int ListIndex)
+        {
+            for (int i = 0; i < StackPanel_Item.Children.Count; i++)
+            {
+                RadioButton Row = StackPanel_Item.Children[i] as RadioButton;
+                if (Row == null && StackPanel_Item.Children[i] is Canvas && (StackPanel_Item.Children[i] as Canvas).Children.Count > 0)
+                    Row = (StackPanel_Item.Children[i] as Canvas).Children[0] as RadioButton;
+                if (Row != null && Convert.ToInt32(Row.Tag) == ListIndex)
+                    return i;
+            }
+            return -1;
         }
 
         private RadioButton CreateRadioButton(int TagIndex)
