@@ -135,7 +135,7 @@ namespace Gaming_APP
             // does before every Set_VR_On.
             if (App.bChangeEyereset) { App_Content.window_Eyereset.SetUIforVR(false); App_Content.window_Eyereset.LoadData(false); }
             //===============================================================            
-            if (App_Content.Support_MB && App_Content.bOC_Support)
+            if (App_Content.Support_MB && (App_Content.bOC_Support || ratios != null))
             {
                 App_Content.LogMessage.WriteErrLog("VR Off Support MB");
                 if (App_Content.Fun_MB.VR_CPU_Ratio != 0)
