@@ -23,10 +23,9 @@ namespace ICCS_Module
             ICCProxyLib._ICC_CLOCK_SETTINGS IccClockSettings;
             if (!string.IsNullOrEmpty(String_Frequency))
             {
-                // uint.Parse throws on non-numeric, negative or out-of-range text such as "-5" or
-                // "4294967296", so only null, empty and zero are turned into a false return.
-                Frequency = uint.Parse(String_Frequency);
-                if (Frequency != 0)
+                // Non-numeric, negative or out-of-range text such as "-5" or "4294967296" is
+                // treated like zero, so null, empty, unparsable and zero all return false.
+                if (uint.TryParse(String_Frequency, out Frequency) && Frequency != 0)
                 {
                     // Only Frequency is filled in; every other setting field keeps its default
                     // value when passed to the library.
