@@ -30,11 +30,10 @@ namespace ICCS_Module
         {
             if (String_Frequency != null && String_Frequency != "")
             {
-                // UInt32.Parse throws on text that is not a whole non-negative number or exceeds
-                // UInt32.MaxValue, so such input raises an exception instead of returning false.
-                UInt32 myFrequency=UInt32.Parse(String_Frequency);
-                // Zero is rejected before the library call, so "0" returns false.
-                if (myFrequency > 0)
+                // Text that is not a whole non-negative number, or exceeds UInt32.MaxValue, is
+                // refused like zero before the library call, so it returns false.
+                UInt32 myFrequency;
+                if (UInt32.TryParse(String_Frequency, out myFrequency) && myFrequency > 0)
                 {
                     // Only Frequency is filled in; every other field of the new settings stays at
                     // its default value.

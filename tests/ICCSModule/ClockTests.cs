@@ -38,20 +38,18 @@ namespace GamingSuite.Tests.ICCSModule
         }
 
         [Fact]
-        public void Null_empty_and_zero_frequencies_are_refused_and_change_nothing()
+        public void Null_empty_zero_and_unparsable_frequencies_are_refused_and_change_nothing()
         {
             var clock9 = new Class_9();
             var clock11 = new Class_11();
             clock9.ResetAllClocksAfterBoot();
             uint boot = clock9.GetCpuFrequency();
-            foreach (string value in new[] { null, "", "0" })
+            foreach (string value in new[] { null, "", "0", "fast", "-5" })
             {
                 Assert.False(clock9.SetCpuFrequency(value));
                 Assert.False(clock11.SetCpuFrequency(value));
             }
             Assert.Equal(boot, clock11.GetCpuFrequency());
-            Assert.Throws<System.FormatException>(() => clock9.SetCpuFrequency("fast"));
-            Assert.Throws<System.OverflowException>(() => clock11.SetCpuFrequency("-5"));
         }
     }
 }
