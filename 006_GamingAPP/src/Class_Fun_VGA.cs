@@ -331,17 +331,24 @@ namespace Gaming_APP
                 foreach (ManagementObject mo in query.Get())
                 {
                     WMI_VGA forData = new WMI_VGA();
-                    // A null Name or PNPDeviceID throws NullReferenceException here, and the
-                    // handler below does not catch it either.
+                    // An adapter with a null Name or PNPDeviceID is skipped.
+                    if (mo["Name"] == null || mo["PNPDeviceID"] == null)
+                    {
+                        continue;
+                    }
                     forData.Name = mo["Name"].ToString();
                     forData.PNPDeviceID = mo["PNPDeviceID"].ToString();
 
                     // For a PNPDeviceID like "PCI\VEN_AAAA&DEV_BBBB&SUBSYS_CCCCDDDD&...", this
-                    // yields VID "AAAA", DID "BBBB", SSID "CCCC" and SVID "DDDD". A missing marker
-                    // makes IndexOf return -1, so the read starts at index 3 or 6 instead of
-                    // failing. A string too short for the slice throws
-                    // ArgumentOutOfRangeException, and the ManagementException handler does not
-                    // catch it.
+                    // yields VID "AAAA", DID "BBBB", SSID "CCCC" and SVID "DDDD". An adapter whose
+                    // ID lacks one of the markers or is too short to slice is skipped.
+                    string Pnp = forData.PNPDeviceID;
+                    if (Pnp.IndexOf("VEN_") < 0 || Pnp.IndexOf("VEN_") + 8 > Pnp.Length
+                        || Pnp.IndexOf("DEV_") < 0 || Pnp.IndexOf("DEV_") + 8 > Pnp.Length
+                        || Pnp.IndexOf("SUBSYS_") < 0 || Pnp.IndexOf("SUBSYS_") + 15 > Pnp.Length)
+                    {
+                        continue;
+                    }
                     Temp_VID = forData.PNPDeviceID.Substring(forData.PNPDeviceID.IndexOf("VEN_") + 4, 4);
                     Temp_DID = forData.PNPDeviceID.Substring(forData.PNPDeviceID.IndexOf("DEV_") + 4, 4);
                     Temp_SSID = forData.PNPDeviceID.Substring(forData.PNPDeviceID.IndexOf("SUBSYS_") + 7, 8).Substring(0, 4);
