@@ -142,7 +142,7 @@ namespace Gaming_APP
 		}
 
 		/// <summary>
-		/// Has the same effect as DeleteExternalKeyName: both delete a value, not a key.
+		/// Deletes a value; DeleteExternalKeyName deletes a subkey.
 		/// </summary>
 		public bool DeleteExternalKeyValue(string ExternalKeyPath, string KeyName)
 		{
@@ -179,7 +179,7 @@ namespace Gaming_APP
 				}
 				else
 				{
-					this.Registry_Path.DeleteValue(KeyName);
+					this.Registry_Path.DeleteSubKey(KeyName);
 					result = true;
 				}
 			}
