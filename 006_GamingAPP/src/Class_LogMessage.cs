@@ -36,23 +36,23 @@ namespace Gaming_APP
 			/// </summary>
 			public string ReadString()
 			{
-				int num = 255;
-				byte[] array = new byte[num];
-				int read = this.ioStream.Read(array, 0, num);
-				return this.streamEncoding.GetString(array, 0, read);
+				int size = 255;
+				byte[] buffer = new byte[size];
+				int read = this.ioStream.Read(buffer, 0, size);
+				return this.streamEncoding.GetString(buffer, 0, read);
 			}
 
 			public int WriteString(string outString)
 			{
 				byte[] bytes = this.streamEncoding.GetBytes(outString);
-				int num = bytes.Length;
+				int count = bytes.Length;
 				// At most 65535 bytes are written, yet the returned count is the full encoded
 				// length, which can be larger.
-				if (num > 65535)
+				if (count > 65535)
 				{
-					num = 65535;
+					count = 65535;
 				}
-				this.ioStream.Write(bytes, 0, num);
+				this.ioStream.Write(bytes, 0, count);
 				this.ioStream.Flush();
 				return bytes.Length;
 			}

@@ -360,7 +360,7 @@ namespace Gaming_APP
         {
             if (App.App_Status)
             {
-                int num = 0;
+                int GpuIndex = 0;
                 if (Fun_VGA.Init_VGA_NVIDIA_Status)
                 {
                     if (List_Support_Index.Count > 0)
@@ -378,14 +378,14 @@ namespace Gaming_APP
 
                         for (int i = 0; i < List_Support_Index.Count; i++)
                         {
-                            num = List_Support_Index[i];
+                            GpuIndex = List_Support_Index[i];
 
                             // A fresh entry is stored first, so a failed query leaves default
                             // values rather than the previous reading.
                             Array_GraphicsInfo[i] = new NDA_GraphicsInfo();
                             NDA_GraphicsInfo gInfo;
 
-                            if ((Class_NDA.NDA_GetGraphicsInfo(num, out gInfo)))
+                            if ((Class_NDA.NDA_GetGraphicsInfo(GpuIndex, out gInfo)))
                             {
                                 Array_GraphicsInfo[i] = gInfo;
                             }
@@ -907,32 +907,32 @@ namespace Gaming_APP
             {
                 // Only the "0000" subkey under each video key is examined, and only its
                 // MatchingDeviceId value.
-                String[] str1 = Fun_VGA.App_Content.Registry.GetExternalKeyNames(@"SYSTEM\CurrentControlSet\Control\Video");
-                String[] array2 = null;
-                String[] array3 = null;
-                String str5 = "";
+                String[] Adapter = Fun_VGA.App_Content.Registry.GetExternalKeyNames(@"SYSTEM\CurrentControlSet\Control\Video");
+                String[] Reg_Path = null;
+                String[] Reg_Value = null;
+                String Reg_PNP = "";
                 List_SupportRegPath.Clear();
-                foreach (String str2 in str1)
+                foreach (String _Adapter in Adapter)
                 {
-                    array2 = Fun_VGA.App_Content.Registry.GetExternalKeyNames(@"SYSTEM\CurrentControlSet\Control\Video\" + str2);
-                    foreach (String str3 in array2)
+                    Reg_Path = Fun_VGA.App_Content.Registry.GetExternalKeyNames(@"SYSTEM\CurrentControlSet\Control\Video\" + _Adapter);
+                    foreach (String _Path in Reg_Path)
                     {
-                        if (str3.Equals("0000"))
+                        if (_Path.Equals("0000"))
                         {
-                            array3 = Fun_VGA.App_Content.Registry.GetExternalKeyValueNames(@"SYSTEM\CurrentControlSet\Control\Video\" + str2 + @"\0000");
-                            foreach (String str4 in array3)
+                            Reg_Value = Fun_VGA.App_Content.Registry.GetExternalKeyValueNames(@"SYSTEM\CurrentControlSet\Control\Video\" + _Adapter + @"\0000");
+                            foreach (String _Value in Reg_Value)
                             {
-                                if (str4.Equals(@"MatchingDeviceId"))
+                                if (_Value.Equals(@"MatchingDeviceId"))
                                 {
                                     for (int i = 0; i < List_Support_Index.Count; i++)
                                     {
-                                        str5 = Fun_VGA.App_Content.Registry.GetExternalKeyValue(@"SYSTEM\CurrentControlSet\Control\Video\" + str2 + @"\0000", @"MatchingDeviceId");
-                                        str5 = str5.ToUpper();
+                                        Reg_PNP = Fun_VGA.App_Content.Registry.GetExternalKeyValue(@"SYSTEM\CurrentControlSet\Control\Video\" + _Adapter + @"\0000", @"MatchingDeviceId");
+                                        Reg_PNP = Reg_PNP.ToUpper();
                                         // A path is added once for each supported entry whose PNP
                                         // string starts with the id, so the same path can appear
                                         // more than once.
-                                        if (Fun_VGA.List_VGA_AdapterSettings[i].PNPString.IndexOf(str5) == 0)
-                                            List_SupportRegPath.Add(@"SYSTEM\CurrentControlSet\Control\Video\" + str2 + @"\0000");
+                                        if (Fun_VGA.List_VGA_AdapterSettings[i].PNPString.IndexOf(Reg_PNP) == 0)
+                                            List_SupportRegPath.Add(@"SYSTEM\CurrentControlSet\Control\Video\" + _Adapter + @"\0000");
                                     }
                                 }
                             }
