@@ -60,25 +60,24 @@ namespace GamingCenter.ScenaMax.Control
         {
             // Runs even when sender is null or not a radio button, so the background always
             // follows the chosen button, or the checked one when no button is passed.
-            RadioButton selected = sender as RadioButton;
-            if(selected == buttonRGBAll || (selected == null && buttonRGBAll.IsChecked == true))
+            RadioButton btn = sender as RadioButton;
+            if(btn == buttonRGBAll || (btn == null && buttonRGBAll.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_1)));
             }
-            else if(selected == buttonRGBRed || (selected == null && buttonRGBRed.IsChecked == true))
+            else if(btn == buttonRGBRed || (btn == null && buttonRGBRed.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_2)));
             }
-            else if (selected == buttonRGBGreen || (selected == null && buttonRGBGreen.IsChecked == true))
+            else if (btn == buttonRGBGreen || (btn == null && buttonRGBGreen.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_3)));
             }
-            else if (selected == buttonRGBBlue || (selected == null && buttonRGBBlue.IsChecked == true))
+            else if (btn == buttonRGBBlue || (btn == null && buttonRGBBlue.IsChecked == true))
             {
                 CustomSettingPanel.Background = new ImageBrush(new BitmapImage(new Uri(TabBackground_4)));
             }
 
-            RadioButton btn = sender as RadioButton;
             if (btn == null || ScenaMngr == null)
             {
                 return;
