@@ -159,17 +159,15 @@ namespace GamingCenter
             try
             {
                 Process p = new Process();
-                {
-                    p.StartInfo.FileName = filepath;
-                    p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    p.StartInfo.UseShellExecute = true;
-                    p.StartInfo.RedirectStandardOutput = false;
-                    p.StartInfo.RedirectStandardInput = false;
+                p.StartInfo.FileName = filepath;
+                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                p.StartInfo.UseShellExecute = true;
+                p.StartInfo.RedirectStandardOutput = false;
+                p.StartInfo.RedirectStandardInput = false;
 
-                    p.StartInfo.Arguments = argStr;
-                    p.Start();
-                    return p.Handle;
-                }
+                p.StartInfo.Arguments = argStr;
+                p.Start();
+                return p.Handle;
             }
             catch (Exception)
             {
