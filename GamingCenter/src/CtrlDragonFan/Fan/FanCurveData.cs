@@ -59,17 +59,13 @@ namespace GamingCenter.CtrlDragonFan.Fan
                 ModeList.Add(chNode.Name);
 
                 // This loop runs once per cpuTmp entry, rebuilding the same curves each time; the
-                // mode name is added only if not already listed.
+                // mode name was listed once above.
                 for (int i = 0; i < cpuTmp.ChildNodes.Count; i++)
                 {
                     cpuTmp = chNode.SelectSingleNode("cpuTmp");
                     sysTmp = chNode.SelectSingleNode("sysTmp");
                     cpuFan = chNode.SelectSingleNode("cpuFan");
                     sysFan = chNode.SelectSingleNode("sysFan");
-                    if (!ModeList.Contains(chNode.Name))
-                    {
-                        ModeList.Add(chNode.Name);
-                    }
 
                     switch (chNode.Name)
                     {
