@@ -242,33 +242,6 @@ namespace Gaming_APP
                     Fun_VGA.List_VGA_AdapterSettings = temp_VGA_AdapterSettings;
                 }
 
-                // Removes repeated GPU indices and keeps the first occurrence of each, in its
-                // original order.
-                if (List_Support_Index.Count > 0)
-                {
-                    List<Int32> temp_list_Support_Index = new List<Int32>();
-                    Boolean check_index;
-
-                    for (Int32 i = 0; i < List_Support_Index.Count; i++)
-                    {
-                        check_index = false;
-                        foreach (Int32 j in temp_list_Support_Index)
-                        {
-                            if (j == List_Support_Index[i])
-                            {
-                                check_index = true;
-                                break;
-                            }
-                        }
-
-
-                        if (check_index == false)
-                            temp_list_Support_Index.Add(List_Support_Index[i]);
-                    }
-
-                    List_Support_Index = temp_list_Support_Index;
-                }
-
                 // Colour mode is switched on when any matched card has an iControlColorLED value
                 // above 1.
                 for (Int32 i = 0; i < list_led.Count; i++)
