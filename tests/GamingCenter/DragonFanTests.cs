@@ -1,4 +1,7 @@
+using System.IO;
+using System.Linq;
 using System.Threading;
+using GamingCenter;
 using GamingCenter.CtrlDragonFan;
 using GamingCenter.CtrlDragonFan.Fan;
 using Microsoft.Win32;
@@ -62,6 +65,34 @@ namespace GamingSuite.Tests.GamingCenter
             FanControl.InitSetting();
             Assert.Equal(FanEnum.FanMode.MODE_STANDARD, FanControl.Mode);
             Assert.Equal(70, FanControl.CurPointATemp);
+        }
+
+        [Fact]
+        public void Each_preset_curve_pairs_the_system_temperatures_with_the_system_fan_speeds()
+        {
+            // The program's "\" path is a plain file name on Linux, which XmlDocument.Load reads
+            // as a "/" path: the file is written under both.
+            string path = AppSetting.SettingFolder + "\\FanCurve.xml";
+            string xml = "<Fan>" + string.Concat(new[] { "Extreme", "Gaming", "Standard" }.Select(mode =>
+                "<" + mode + "><cpuTmp><t>40</t><t>80</t></cpuTmp><sysTmp><t>40</t><t>80</t></sysTmp>" +
+                "<cpuFan><f>51</f><f>204</f></cpuFan><sysFan><f>102</f><f>153</f></sysFan></" + mode + ">")) + "</Fan>";
+            Directory.CreateDirectory(Path.GetDirectoryName(path.Replace('\\', '/')));
+            File.WriteAllText(path, xml);
+            File.WriteAllText(path.Replace('\\', '/'), xml);
+            try
+            {
+                Assert.True(FanCurveData.LoadData());
+                Assert.Equal(new[] { 20.0, 80.0 }, FanControl.GamingCPUData.Select(point => point.Y));
+                foreach (var curve in new[] { FanControl.ExtremeSystemData, FanControl.GamingSystemData, FanControl.StandardSystemData })
+                {
+                    Assert.Equal(new[] { 40.0, 60.0 }, curve.Select(point => point.Y));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+                File.Delete(path.Replace('\\', '/'));
+            }
         }
     }
 }

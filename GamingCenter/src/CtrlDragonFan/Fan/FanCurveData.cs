@@ -72,21 +72,19 @@ namespace GamingCenter.CtrlDragonFan.Fan
                         case "Extreme":
                             {
                                 FanControl.ExtremeCPUData = GetFanCurveData(cpuTmp, cpuFan, chNode);
-                                // For the first three modes the system curve uses the cpuFan
-                                // speeds; only Silent pairs sysTmp with sysFan.
-                                FanControl.ExtremeSystemData = GetFanCurveData(sysTmp, cpuFan, chNode);
+                                FanControl.ExtremeSystemData = GetFanCurveData(sysTmp, sysFan, chNode);
                                 break;
                             }
                         case "Gaming":
                             {
                                 FanControl.GamingCPUData = GetFanCurveData(cpuTmp, cpuFan, chNode);
-                                FanControl.GamingSystemData = GetFanCurveData(sysTmp, cpuFan, chNode);
+                                FanControl.GamingSystemData = GetFanCurveData(sysTmp, sysFan, chNode);
                                 break;
                             }
                         case "Standard":
                             {
                                 FanControl.StandardCPUData = GetFanCurveData(cpuTmp, cpuFan, chNode);
-                                FanControl.StandardSystemData = GetFanCurveData(sysTmp, cpuFan, chNode);
+                                FanControl.StandardSystemData = GetFanCurveData(sysTmp, sysFan, chNode);
                                 break;
                             }
                         case "Silent":
