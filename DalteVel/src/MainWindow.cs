@@ -104,6 +104,13 @@ namespace DalteVel
                 }
                 catch (Exception e)
                 {
+                    // A failed connection is closed and the next one awaited, as after a message;
+                    // only a server that Relese closed stays closed.
+                    if (!(e is ObjectDisposedException))
+                    {
+                        ((NamedPipeServerStream)iar.AsyncState).Close();
+                        Listen(_pipeName);
+                    }
                     return;
                 }
             }
