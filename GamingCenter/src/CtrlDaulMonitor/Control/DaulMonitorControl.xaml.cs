@@ -951,15 +951,24 @@ namespace GamingCenter.CtrlDaulMonitor.Control
 
             string processID = instance["ProcessId"].ToString();
 
-            // GetProcessById throws ArgumentException if the process has already exited, which can
-            // happen because events arrive up to 3 seconds after creation.
-            var process = System.Diagnostics.Process.GetProcessById(Convert.ToInt32(processID));
+            // Events arrive up to 3 seconds after creation, so the process may have exited already:
+            // GetProcessById then throws ArgumentException, ProcessName InvalidOperationException,
+            // and the event is skipped.
+            string processName;
+            try
+            {
+                processName = System.Diagnostics.Process.GetProcessById(Convert.ToInt32(processID)).ProcessName;
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is InvalidOperationException)
+            {
+                return;
+            }
 
-            if (Support.GameDictionary.ContainsKey(process.ProcessName))
+            if (Support.GameDictionary.ContainsKey(processName))
             {
                 foreach (GamingProfileInfo gameSetting in viewModel.GamingProfileList)
                 {
-                    if (gameSetting.SettingInfo.ModeName.Equals(Support.GameDictionary[process.ProcessName]))
+                    if (gameSetting.SettingInfo.ModeName.Equals(Support.GameDictionary[processName]))
                     {
                         // Only the first profile whose name matches is considered; if its checkbox
                         // (IsOpenMode) is off, the loop stops and no profile is switched.
