@@ -84,7 +84,7 @@ namespace Gaming_APP
                 sName = m_editName.Text;
                 sPassWd = m_editPasswdbox.Password;
                 App_Content.Registry.SetKeyValue("", "Cell Phone Name", m_editName.Text, Microsoft.Win32.RegistryValueKind.String);
-                App_Content.Registry.SetKeyValue("", "Cell Phone Password", m_editPasswdbox.Password, Microsoft.Win32.RegistryValueKind.String);
+                App_Content.Registry.SetKeyValue("", "Cell Phone Password", DataCenter.VerifyCode, Microsoft.Win32.RegistryValueKind.String);
                 TextBlock_Apply.IsEnabled = false;
                 TextBlock_Cancel.IsEnabled = true;
             }
