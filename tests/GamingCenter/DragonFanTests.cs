@@ -73,12 +73,13 @@ namespace GamingSuite.Tests.GamingCenter
             // The program's "\" path is a plain file name on Linux, which XmlDocument.Load reads
             // as a "/" path: the file is written under both.
             string path = AppSetting.SettingFolder + "\\FanCurve.xml";
+            string slashPath = path.Replace('\\', '/');
             string xml = "<Fan>" + string.Concat(new[] { "Extreme", "Gaming", "Standard" }.Select(mode =>
                 "<" + mode + "><cpuTmp><t>40</t><t>80</t></cpuTmp><sysTmp><t>40</t><t>80</t></sysTmp>" +
                 "<cpuFan><f>51</f><f>204</f></cpuFan><sysFan><f>102</f><f>153</f></sysFan></" + mode + ">")) + "</Fan>";
-            Directory.CreateDirectory(Path.GetDirectoryName(path.Replace('\\', '/')));
+            Directory.CreateDirectory(Path.GetDirectoryName(slashPath));
             File.WriteAllText(path, xml);
-            File.WriteAllText(path.Replace('\\', '/'), xml);
+            File.WriteAllText(slashPath, xml);
             try
             {
                 Assert.True(FanCurveData.LoadData());
@@ -91,7 +92,7 @@ namespace GamingSuite.Tests.GamingCenter
             finally
             {
                 File.Delete(path);
-                File.Delete(path.Replace('\\', '/'));
+                File.Delete(slashPath);
             }
         }
     }
